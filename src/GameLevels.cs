@@ -1,0 +1,11 @@
+using UnityEngine;
+/// <summary>
+/// Serializable so a city's number and missions can be edited in the Inspector.
+/// </summary>
+[System.Serializable]
+public class GameLevels
+{
+    public float _cityNo;
+    public Missions[] _missions;
+
+}

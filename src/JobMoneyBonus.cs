@@ -1,0 +1,51 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class JobMoneyBonus : MonoBehaviour
+{
+    public bool _startCounter;
+    public float _rewards;
+    public float _earnedRewards;
+    public Text _thistext;
+    public bool doubleReward;
+    public bool _dbgTest;
+    // Start is called before the first frame update
+    void Start()
+    {
+        _thistext = gameObject.GetComponent<Text>();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (_dbgTest == true)
+        {
+            _dbgTest = false;
+            _rewards = _earnedRewards;
+            _thistext.text = _rewards.ToString();
+
+
+        }
+
+        // The counter jumps straight to the earned value and stops on the following frame, once
+        // they match.
+        if (_startCounter == true)
+        {
+            if (_rewards < _earnedRewards)
+            {
+                _rewards = _earnedRewards;
+            }
+            else if (_rewards >= _earnedRewards)
+            {
+                _rewards = _earnedRewards;
+                _startCounter = false;
+            }
+        }
+        // The label is rewritten every frame, so this text replaces the _dbgTest text above.
+        _thistext.text = "$" + _rewards.ToString();
+        if (doubleReward == true)
+            _thistext.text = "$" + _rewards.ToString() + " X 2";
+
+
+    }
+}
