@@ -1,0 +1,29 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Advertisements;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts a scene through example/'s entry, as on a new phone, and reads what it shows.</summary>
+public static class Play
+{
+    public static Shell Load(string scene)
+    {
+        PlayerPrefs.DeleteAll();
+        Time.timeScale = 1f;
+        SpleshPrompt.startup = false;
+        PlayManager.ifAdShow = false;
+        Advertisement.ready = true;
+        Advertisement.result = ShowResult.Finished;
+        var shell = new Shell();
+        Assert.Equal("loaded " + scene + "\n", shell.Run("load " + scene).Split('\n').Last(l => l.Length > 0) + "\n");
+        return shell;
+    }
+
+    public static GameObject Obj(string name) { return Shell.Find(name); }
+    public static string Text(string name) { return Obj(name).GetComponent<Text>().text; }
+    public static bool On(string name) { return Obj(name).activeInHierarchy; }
+    public static bool Logged(string line) { return Host.Log.Contains(line); }
+}
