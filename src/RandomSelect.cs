@@ -19,9 +19,8 @@ public class RandomSelect : MonoBehaviour
     {
 
 
-        // The int Range excludes its upper bound, so with Length - 1 the last sprite is never
-        // picked. An array of one element always gives 0.
-        num = Random.Range (0, ExitAdImage.Length - 1);
+        // The int Range excludes its upper bound, so Length lets every sprite be picked.
+        num = Random.Range (0, ExitAdImage.Length);
         // Only index 2 shows Logo1; every other index shows Logo2.
         if (num ==2) {
 			Logo1.SetActive (true);
