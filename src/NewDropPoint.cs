@@ -39,7 +39,7 @@ public class NewDropPoint : MonoBehaviour
 		{
 				PlayManager.instance.DoubleClaim.interactable = true;//再送一次的按钮开启
 				PlayManager.instance.MissionUiTrigger();//开启任务结束面板，其他面板关闭
-				PlayManager.instance.Mission[NewGameManager.instance._currMissionIndex].SetActive(false);//把正在任务中的任务关闭
+				PlayManager.instance.Mission[PlayManager.instance.MissionNum].SetActive(false);//把正在任务中的任务关闭
 				TImerScript.instance.levelComplete = true;//计时器停止运转
 				timeBonus = _uimng.CalculateTimeBonus();//获取时间奖励
 				trafficPenalty = _uimng.trafficViolationPenalty();//获取交通违规罚款
@@ -155,7 +155,7 @@ public class NewDropPoint : MonoBehaviour
 
 		public void EarnedXpPoints()
 		{
-				float _xpPoints = _gmngInst._gmMissionsLevels[0]._missions[_gmngInst._currMissionIndex]._expPoints;
+				float _xpPoints = _gmngInst._gmMissionsLevels[_gmngInst._currentCityNo]._missions[_gmngInst._currMissionIndex]._expPoints;
 				float reducedPoints = ReducedXpPoints(_xpPoints);
 				float finalPoints =  _xpPoints- reducedPoints;
 				_xpthisMission = (int)finalPoints;

@@ -133,8 +133,8 @@ public class NewUIManager : MonoBehaviour
 
     public float CalculateTimeBonus()
     {
-        // The limit is always read from city 0, whatever the current city is.
-        float _timeLimit = _gmInstance._gmMissionsLevels[0]._missions[_gmInstance._currMissionIndex]._timers;
+        // The limit is read from the current city's job.
+        float _timeLimit = _gmInstance._gmMissionsLevels[_gmInstance._currentCityNo]._missions[_gmInstance._currMissionIndex]._timers;
 
         TImerScript tymeu = TImerScript.instance;
         float _timeTaken = (tymeu.minutes * 60) + (tymeu.seconds);
@@ -173,7 +173,7 @@ public class NewUIManager : MonoBehaviour
     public float GoodsDamageCharges()
     {
         float dmgeGoods = PlayManager.instance.GoodsDamage;
-        float totCash = _gmInstance._gmMissionsLevels[0]._missions[_gmInstance._currMissionIndex]._cashPoints;
+        float totCash = _gmInstance._gmMissionsLevels[_gmInstance._currentCityNo]._missions[_gmInstance._currMissionIndex]._cashPoints;
         // GoodsDamage scales the job cash. Example: 0.2 on a 1000 job charges 200.
         float charges = totCash * dmgeGoods;
 
@@ -217,7 +217,7 @@ public class NewUIManager : MonoBehaviour
     // METHOD  TO CALCULATE JOB MONEY BONUS
     public float JobMoneyBonus()
     {
-        float totCash = _gmInstance._gmMissionsLevels[0]._missions[_gmInstance._currMissionIndex]._cashPoints;
+        float totCash = _gmInstance._gmMissionsLevels[_gmInstance._currentCityNo]._missions[_gmInstance._currMissionIndex]._cashPoints;
 
         return totCash;
     }

@@ -117,7 +117,7 @@ public class PlayManager : MonoBehaviour
     // timer
 
     private float seconds = 60f;
-    public bool OnceInFiveSec = true;
+    public bool OnceInFiveSec = false;
     public float OnceInSec = 5f;
 
     private float timetaken;
@@ -1805,10 +1805,9 @@ public class PlayManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Converts world-space distance to the shown figure, cutting the integer part before dividing.
-    /// At 250 units or more the figure is units/250 with a "km" label: 1000 units gives 4 km. Below
-    /// that it is units/4 with an "m" label: 200 units gives 50 m. The switch jumps from 62 m at
-    /// 249 units to 1 km at 250.
+    /// Converts world-space distance to the shown figure, cutting the integer part first. A unit is
+    /// 4 m: at 250 units or more the figure is units/250 with a "km" label, 1000 units gives 4 km.
+    /// Below that it is units × 4 with an "m" label: 200 units gives 800 m.
     /// </summary>
     void GetDistance()
     {
@@ -1825,7 +1824,7 @@ public class PlayManager : MonoBehaviour
             }
             else
             {
-                NewDistace = (int)Distace / 4f;
+                NewDistace = (int)Distace * 4f;
                 DistaceText.text = Mathf.Round(NewDistace).ToString() + " m";
             }
         }
@@ -1867,8 +1866,8 @@ public class PlayManager : MonoBehaviour
 
     /// <summary>
     /// Runs one speed check, then blocks further checks until InvokeOnceInFiveSec clears
-    /// OnceInFiveSec after OnceInSec seconds (5 by default). The field starts true, so no check
-    /// runs until something clears it.
+    /// OnceInFiveSec after OnceInSec seconds (5 by default). The field starts false, so the first
+    /// check runs at once.
     /// </summary>
     private void GetSpeedFine()
     {
