@@ -16,6 +16,10 @@ public class AIManager : MonoBehaviour
     {
         carController = GetComponent<RCCCarControllerV2>();
     }
+    void Update()
+    {
+        GetDistance();
+    }
     void GetDistance()
     {
         Transform player = PlayManager.instance.playerIns.transform;

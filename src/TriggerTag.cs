@@ -15,7 +15,7 @@ public class TriggerTag : MonoBehaviour
     void OnEnable()
     {
         // Free mode forces the door active whenever the object is enabled.
-        if (PlayerPrefs.GetInt("FreeModeOn") ==1)
+        if (PlayerPrefs.GetInt("IsFreeMode") ==1)
         {
             DoorActive = true;
         }
