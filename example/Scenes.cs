@@ -110,7 +110,7 @@ public static class Scenes
     static GameObject Truck(int i, GameObject parent)
     {
         string n = "Truck" + i;
-        GameObject t = Go(n, parent, "Player");
+        GameObject t = Go(n, parent, "Player", false);
         t.AddComponent<Rigidbody>();
         t.AddComponent<RCCCarControllerV2>();
         GameObject body = Go(n + "Body", t);
@@ -209,6 +209,7 @@ public static class Scenes
         Button unlockJobs2 = Btn("UnlockJobsButton2", canvas);
         Button[] unlockTrucksButtons = Many(4, i => Btn("UnlockTrucksButton" + (i + 1), canvas));
         Button[] purchase = Many(6, i => Btn("PurchaseButton" + i, store));
+        Go("UnityAds").AddComponent<UnityAdsExample>();
         GameObject[] freeMode = Many(2, i => Go("FreeModeObject" + i, c.world));
 
         c.spawns = Many(4, i => At(Go("SpawnPoint" + i, c.world), i * 2000, 0));
@@ -280,7 +281,7 @@ public static class Scenes
             ui.FadePanel = fade; ui.FadePanelReverce = Tween(t, "FadePanelReverce"); ui.FadeSettingPanel = fadeSetting;
             ui.Store = Tweens(t, "Store", 1); ui.HomePage = Tweens(t, "HomePage", 2); ui.InfoPanel = Tween(t, "InfoTween");
             ui.SettingsPage = Tweens(t, "SettingsPage", 1); ui.CityMap = Tweens(t, "CityMap", 1); ui.JobPage = Tweens(t, "JobPage", 1);
-            ui.JobCompletePage = Tweens(t, "JobCompletePage", 1); ui.ExitMenu = Tweens(t, "ExitMenu", 1);
+            ui.JobCompletePage = Tweens(t, "JobCompletePage", 1); ui.ExitMenu = new[] { exit.AddComponent<DOTweenAnimation>() };
             ui.ModePage = Tweens(t, "ModePage", 1); ui.LevelPage = Tweens(t, "LevelPage", 1); ui.FallPage = Tweens(t, "FallPage", 1);
             ui.HealthPage = Tweens(t, "HealthPage", 1); ui.TimeOutPage = Tweens(t, "TimeOutPage", 1);
             ui.WorkerPage = Tweens(t, "WorkerPage", 1); ui.CompletePage = Tweens(t, "CompletePage", 1);
@@ -330,7 +331,6 @@ public static class Scenes
         splash.splashScreen = Go("SplashScreen", c.canvas);
         Go("AdMobManager").AddComponent<adMobManager>();
         Go("AdMob").AddComponent<AbMobObject>();
-        Go("UnityAds").AddComponent<UnityAdsExample>();
         Map(c);
         Finish(c);
     }
@@ -423,13 +423,13 @@ public static class Scenes
         });
         for (int i = 0; i < 4; i++)
         {
-            GameObject trigger = At(Go("JobPoint" + i, world, "MissionStartPoint"), i * 2000 + 20, 0);
+            GameObject trigger = At(Go("JobPoint" + i, world), i * 2000 + 20, 0);
             trigger.AddComponent<BoxCollider>().isTrigger = true;
-            Go("JobPoint" + i + "Pin", trigger);
             MissionSelectTrigger mst = trigger.AddComponent<MissionSelectTrigger>();
             mst._currentCityIndex = i;
             mst.JobSelection = map;
         }
+        Go("StartPinIcon", Go("StartPin", canvas, "MissionStartPoint"));
         GameObject[] routes = Many(20, i => Go("Route" + i, world, active: false));
         for (int city = 0; city < 4; city++)
         {

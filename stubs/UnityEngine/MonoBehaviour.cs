@@ -142,12 +142,23 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// One frame of 1/60 s: Start, Update, coroutines, Invoke, LateUpdate, then destroys and
-        /// scene loads that came due.
+        /// One frame of 1/60 s: a scene load whose activation is allowed, Start, Update, coroutines,
+        /// Invoke, LateUpdate, then destroys and LoadScene.
         /// </summary>
         public static void Frame()
         {
             frame++;
+            foreach (AsyncOperation op in loads.ToArray())
+            {
+                if (op.progress < 0.9f) op.progress = Mathf.Min(0.9f, op.progress + 0.3f);
+                else if (op.allowSceneActivation)
+                {
+                    loads.Remove(op);
+                    Load(op.scene);
+                    op.progress = 1f;
+                    op.isDone = true;
+                }
+            }
             Time.deltaTime = FrameTime * Time.timeScale;
             Time.time += Time.deltaTime;
             foreach (MonoBehaviour m in Running())
@@ -179,18 +190,6 @@ namespace UnityEngine
                     destroyQueue.Remove(d);
                     DestroyNow(d.Key);
                 }
-            foreach (AsyncOperation op in loads.ToArray())
-            {
-                if (op.progress < 0.9f) op.progress = Mathf.Min(0.9f, op.progress + 0.3f);
-                else if (op.allowSceneActivation && nextScene == null)
-                {
-                    loads.Remove(op);
-                    Load(op.scene);
-                    op.progress = 1f;
-                    op.isDone = true;
-                    return;
-                }
-            }
             if (nextScene != null) Load(nextScene);
         }
 
