@@ -178,6 +178,7 @@ public static class Scenes
         Text speed = Label("SpeedText", play), distance = Label("DistanceText", play);
         Slider fuel = Bar("FuelSlider", play, 100), goods = Bar("GoodsDamageSlider", play, 100);
         GameObject headLight = Img("HeadLightUI", play).gameObject, engine = Img("EngineStartUI", play).gameObject, handBrake = Img("HandBrakeUI", play).gameObject;
+        handBrake.GetComponent<Image>().enabled = false;
         GameObject leftIn = Img("LeftIndicator", play).gameObject, rightIn = Img("RightIndicator", play).gameObject;
         GameObject gearBack = Go("GearBack", play), gearForward = Go("GearForward", play), gbi = Go("GBI", play, active: false), gfi = Go("GFI", play);
         GameObject passLight = Img("PassLight", play).gameObject;

@@ -184,7 +184,7 @@ public class Shell
         foreach (Component c in Components(g))
         {
             if (c is Transform) continue;
-            output.AppendLine(indent + "  " + c.GetType().Name);
+            output.AppendLine(indent + "  " + c.GetType().Name + (c is Text t ? ": " + t.text : ""));
             if (!(c is MonoBehaviour)) continue;
             foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
             {
