@@ -127,15 +127,6 @@ public class OffroadManager : MonoBehaviour
             IsFreeMode = true;
         }
 
-        if (!IsFreeMode)
-        {
-            
-            TImerScript.instance.ConvertSecondsToMinutes(LDetail[CurrentLevel].Timer);
-            TImerScript.instance.startCounter = true;
-            
-        }
-        
-        
         PlayerPrefs.SetInt("FallPageSave", 0);
         PlayerPrefs.SetInt("HealthPageSave", 0);
         PlayerPrefs.SetInt("TimeOutPageSave", 0);
@@ -148,6 +139,12 @@ public class OffroadManager : MonoBehaviour
         
         LevelStartInit();
 
+        // The timer is set once LevelStartInit has read the saved level, so it is that level's.
+        if (!IsFreeMode)
+        {
+            TImerScript.instance.ConvertSecondsToMinutes(LDetail[CurrentLevel].Timer);
+            TImerScript.instance.startCounter = true;
+        }
     }
 
     void LevelStartInit()
