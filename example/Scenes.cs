@@ -570,7 +570,7 @@ public static class Scenes
         FuelSystem fuel = Go("FuelSystem", c.world).AddComponent<FuelSystem>();
         fuel.FuelImage = Img("FuelBar", Child(c.canvas, "PlayPanel"));
         fuel.FuelFillPrompt = Panel("FuelFillPrompt", c.canvas, 3, 2, false);
-        fuel.FuelFillEmpty = Panel("FuelFillEmpty", c.canvas, 3, 3, false);
+        fuel.FuelFillEmpty = Panel("FuelFillEmpty", c.canvas, 3, 6, false);
         fuel.FuelGameOver = Panel("FuelGameOver", c.canvas, 4, 1, false);
     }
 

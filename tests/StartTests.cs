@@ -52,6 +52,7 @@ public class StartTests
         Assert.Equal(new Vector3(19000, 0, 400).ToString(), Play.Obj("DropObject(Clone)").transform.position.ToString());
         Assert.Equal(new Vector3(19000, 0, 0).ToString(), Play.Obj("Truck0(Clone)").transform.position.ToString());
         Assert.True(TImerScript.instance.startCounter);
+        Assert.InRange(TImerScript.instance.minutes * 60 + TImerScript.instance.seconds, 749.8f, 750f);
         Assert.Equal(0, UIAnimation.instance.FallNum);
     }
 }
