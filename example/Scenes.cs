@@ -531,7 +531,7 @@ public static class Scenes
         GameObject warehouse = At(Go("Warehouse", world), 700, 0);
         warehouse.AddComponent<BoxCollider>().isTrigger = true;
         LoadUnLoad load = warehouse.AddComponent<LoadUnLoad>();
-        for (int i = 0; i < 3; i++) At(Go("Crate" + i, warehouse, "Finish", false), 700 + i, 5);
+        for (int i = 0; i < 3; i++) At(Go("Crate" + i, warehouse, "Finish", false), 700 + i, 5).AddComponent<BoxCollider>();
         load.Load = true;
         load.GetObjectList();
         GameObject depot = At(Go("Depot", world), 800, 0);
@@ -539,6 +539,7 @@ public static class Scenes
         for (int i = 0; i < 3; i++) At(Go("Pallet" + i, depot), 800 + i, 5);
         depot.AddComponent<LoadUnloadClass>().GetObjectList();
         GameObject aiCar = At(Go("AICar", world), 300, 0);
+        aiCar.AddComponent<BoxCollider>();
         aiCar.AddComponent<RCCCarControllerV2>();
         aiCar.AddComponent<RCCAICarController>();
         aiCar.AddComponent<AIManager>();
@@ -611,14 +612,15 @@ public static class Scenes
 
         // effects
         GameObject explosion = At(Go("Explosion", world), 0, 50);
-        explosion.AddComponent<UnityStandardAssets.Effects.ParticleSystemMultiplier>().multiplier = 1;
+        explosion.AddComponent<UnityStandardAssets.Effects.ParticleSystemMultiplier>().multiplier = 2;
         explosion.AddComponent<UnityStandardAssets.Effects.ExplosionPhysicsForce>();
         Go("ExplosionSparks", explosion).AddComponent<ParticleSystem>();
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < 4; i++)
         {
-            GameObject barrel = At(Go("Barrel" + i, world), 3 * i, 53);
+            GameObject barrel = At(Go("Barrel" + i, world), 3 * i, i < 3 ? 53 : 75);
             barrel.AddComponent<Rigidbody>();
             barrel.AddComponent<BoxCollider>();
+            if (i == 0) Go("Barrel0Lid", barrel).AddComponent<BoxCollider>();
         }
         GameObject fire = At(Go("Fire", world), 20, 50);
         fire.AddComponent<UnityStandardAssets.Effects.ExtinguishableParticleSystem>();
