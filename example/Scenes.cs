@@ -425,7 +425,7 @@ public static class Scenes
         for (int i = 0; i < 4; i++)
         {
             GameObject trigger = At(Go("JobPoint" + i, world), i * 2000 + 20, 0);
-            trigger.AddComponent<BoxCollider>().isTrigger = true;
+            trigger.AddComponent<BoxCollider>();
             MissionSelectTrigger mst = trigger.AddComponent<MissionSelectTrigger>();
             mst._currentCityIndex = i;
             mst.JobSelection = map;
@@ -455,7 +455,7 @@ public static class Scenes
 
         // the drop point prefab
         GameObject dropPrefab = Go("DropPoint", c.prefabs);
-        dropPrefab.AddComponent<BoxCollider>().isTrigger = true;
+        dropPrefab.AddComponent<BoxCollider>();
         DropPoinTrigger dropTrigger = dropPrefab.AddComponent<DropPoinTrigger>();
         dropTrigger.instance = Go("DropPointIcon", dropPrefab).AddComponent<bl_MiniMapItem>();
         gm._dropPoint = dropPrefab;
@@ -479,7 +479,7 @@ public static class Scenes
         pickupManager.wheelsActive1 = new GameObject[0];
         pickupManager.wheelsActive2 = new GameObject[0];
         GameObject pickupTrigger = Go("TrailerPickupTrigger", pickup);
-        pickupTrigger.AddComponent<BoxCollider>().isTrigger = true;
+        pickupTrigger.AddComponent<BoxCollider>();
         pickupTrigger.AddComponent<SelectTrailerTriggerScript>();
         Go("LoadedTruck", world, "loadedTruck");
 
@@ -520,22 +520,22 @@ public static class Scenes
 
         // world scripts
         GameObject gate = At(Go("Gate", world), 500, 0);
-        gate.AddComponent<BoxCollider>().isTrigger = true;
+        gate.AddComponent<BoxCollider>();
         AutoDoor door = gate.AddComponent<AutoDoor>();
         door.LeftDoor = At(Go("LeftDoor", gate), 498, 0); door.RightDoor = At(Go("RightDoor", gate), 502, 0);
         door.LeftDoorPos = At(Go("LeftDoorClosed", gate), 498, 0); door.RightDoorPos = At(Go("RightDoorClosed", gate), 502, 0);
         door.LeftDoorOpen = At(Go("LeftDoorOpen", gate), 496, 0); door.RightDoorOpen = At(Go("RightDoorOpen", gate), 504, 0);
         GameObject garageDoor = At(Go("GarageDoor", world), 600, 0);
-        garageDoor.AddComponent<BoxCollider>().isTrigger = true;
+        garageDoor.AddComponent<BoxCollider>();
         garageDoor.AddComponent<TriggerTag>().Target = Tween(garageDoor, "GarageDoorTween");
         GameObject warehouse = At(Go("Warehouse", world), 700, 0);
-        warehouse.AddComponent<BoxCollider>().isTrigger = true;
+        warehouse.AddComponent<BoxCollider>();
         LoadUnLoad load = warehouse.AddComponent<LoadUnLoad>();
         for (int i = 0; i < 3; i++) At(Go("Crate" + i, warehouse, "Finish", false), 700 + i, 5).AddComponent<BoxCollider>();
         load.Load = true;
         load.GetObjectList();
         GameObject depot = At(Go("Depot", world), 800, 0);
-        depot.AddComponent<BoxCollider>().isTrigger = true;
+        depot.AddComponent<BoxCollider>();
         for (int i = 0; i < 3; i++) At(Go("Pallet" + i, depot), 800 + i, 5);
         depot.AddComponent<LoadUnloadClass>().GetObjectList();
         GameObject aiCar = At(Go("AICar", world), 300, 0);
@@ -597,7 +597,7 @@ public static class Scenes
         off.ActivateLevel = Many(20, i => Go("Level" + i + "Objects", world, active: false));
         off.LevelSpawn = Many(20, i => At(Go("LevelSpawn" + i, world), i * 1000, 0));
         GameObject dropObject = Go("DropObject", c.prefabs);
-        dropObject.AddComponent<BoxCollider>().isTrigger = true;
+        dropObject.AddComponent<BoxCollider>();
         dropObject.AddComponent<DropPoinTrigger>().instance = Go("DropObjectIcon", dropObject).AddComponent<bl_MiniMapItem>();
         off.DropObject = dropObject;
         off.PickObject = Go("PickObject", c.prefabs);

@@ -16,6 +16,21 @@ public class StartTests
     }
 
     [Fact]
+    public void SplashStaysUntilAnAdIsReadyOrTenSecondsPass()
+    {
+        Shell shell = Play.Load("garage");
+        Assert.False(Play.On("SplashScreen"));
+        SpleshPrompt.startup = false;
+        UnityEngine.Advertisements.Advertisement.ready = false;
+        shell.Run("load garage");
+        shell.Run("run 9.5");
+        Assert.True(Play.On("SplashScreen"));
+        shell.Run("run 0.6");
+        Assert.False(Play.On("SplashScreen"));
+        Assert.Equal(1, PlayerPrefs.GetInt("Splashads"));
+    }
+
+    [Fact]
     public void ShowroomOpensOnTheSavedTruck()
     {
         Play.Load("garage");

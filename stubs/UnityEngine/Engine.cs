@@ -41,7 +41,7 @@ namespace UnityEngine
         public static void LogError(object message) { Host.Print("Error: " + message); }
     }
 
-    public enum KeyCode { None, Escape }
+    public enum KeyCode { Escape }
 
     public static class Input
     {
@@ -146,20 +146,16 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Texture2D texture;
-
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { texture = texture, name = "Sprite" };
+            return new Sprite { name = "Sprite" };
         }
     }
 
     /// <summary>There is no network here: a request fails and loads nothing.</summary>
     public class WWW
     {
-        public readonly string url;
-        public readonly string error = "no network";
-        public WWW(string url) { this.url = url; }
+        public WWW(string url) { }
         public void LoadImageIntoTexture(Texture2D texture) { }
     }
 
@@ -171,7 +167,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
 
         /// <summary>The Rigidbody on this object or the nearest parent.</summary>
         public Rigidbody attachedRigidbody
@@ -190,18 +185,17 @@ namespace UnityEngine
     [Flags]
     public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8 }
 
-    public enum ForceMode { Force = 0, Impulse = 1 }
+    public enum ForceMode { Impulse = 1 }
 
     public class Rigidbody : Component
     {
         public bool isKinematic;
         public Vector3 velocity;
         public RigidbodyConstraints constraints;
-        public float mass = 1f;
 
         /// <summary>
-        /// An impulse away from the centre, lowered by upwardsModifier, fading to nothing at the
-        /// radius.
+        /// An impulse on a body of unit mass away from the centre, lowered by upwardsModifier,
+        /// fading to nothing at the radius.
         /// </summary>
         public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier, ForceMode mode)
         {
@@ -209,7 +203,7 @@ namespace UnityEngine
             float distance = Vector3.Distance(transform.position, centre);
             if (distance > explosionRadius) return;
             float push = explosionForce * (1f - distance / explosionRadius);
-            velocity = velocity + (transform.position - centre).normalized * (mode == ForceMode.Impulse ? push / mass : push * Time.deltaTime / mass);
+            velocity = velocity + (transform.position - centre).normalized * push;
         }
     }
 
