@@ -1,7 +1,6 @@
 // The game's four scenes, built in code from the objects their scripts look up: blank placeholders
 // where art would be, the Inspector values as plain data. Prefabs sit under a switched-off holder.
 using System;
-using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
@@ -103,8 +102,6 @@ public static class Scenes
         public GameObject canvas, world, prefabs, tweens;
         public GameObject[] trucks, spawns;
         public Action<PlayManager, UIAnimation> wire;
-        public PlayManager pm;
-        public UIAnimation ui;
     }
 
     static GameObject Truck(int i, GameObject parent)
@@ -301,9 +298,8 @@ public static class Scenes
     /// <summary>UIAnimation and PlayManager come last, so the scene's other scripts start before them.</summary>
     static void Finish(Common c)
     {
-        c.ui = Go("UIAnimation", c.canvas).AddComponent<UIAnimation>();
-        c.pm = Go("PlayManager").AddComponent<PlayManager>();
-        c.wire(c.pm, c.ui);
+        UIAnimation ui = Go("UIAnimation", c.canvas).AddComponent<UIAnimation>();
+        c.wire(Go("PlayManager").AddComponent<PlayManager>(), ui);
     }
 
     static MapSelection Map(Common c)
@@ -375,7 +371,7 @@ public static class Scenes
         GameObject job = Child(canvas, "JobPanel");
         Label("JobTitle", job);
         GameObject details = Go("JobDetails", job);
-        Label("Destination", details, "").gameObject.tag = "Destination";
+        Label("Destination", details).gameObject.tag = "Destination";
         Label("Product", details).gameObject.tag = "Product";
         Label("Distance", details).gameObject.tag = "distance";
         Label("Time", details).gameObject.tag = "timetex";

@@ -482,4 +482,35 @@ public class CityTests
         Assert.Equal(50f, Pm.GoodsDamageSlider.value);
         Assert.Equal(1f, Time.timeScale);
     }
+
+    static void Reward(Shell shell, int index)
+    {
+        shell.Run("send UnityAds buttonIndexShow " + index);
+        shell.Run("send UnityAds ShowRewardedAd");
+    }
+
+    [Fact]
+    public void RewardedAdsRestoreTheGoodsAndTimeAndDoubleThePay()
+    {
+        Shell shell = Accepted(0, 0);
+        Pm.GoodsDamageSlider.value = 0;
+        shell.Run("send UIAnimation HealthPageOpen true");
+        Reward(shell, 2);
+        Assert.False(Play.On("HealthPanel"));
+        Assert.Equal(50f, Pm.GoodsDamageSlider.value);
+        shell.Run("send UIAnimation HealthPageOpen true");
+        Reward(shell, 7);
+        Assert.False(Play.On("HealthPanel"));
+        shell.Run("send UIAnimation TimeOutPageOpen true");
+        float left = TImerScript.instance.minutes;
+        Reward(shell, 6);
+        Assert.False(Play.On("TimeOutPanel"));
+        Assert.Equal(left + 1, TImerScript.instance.minutes);
+        Deliver(shell);
+        int paid = PlayerPrefs.GetInt("MyMoney");
+        Reward(shell, 4);
+        Assert.Equal(paid + (int)Pm.TotalRev._earnedRewards, PlayerPrefs.GetInt("MyMoney"));
+        Assert.False(Pm.DoubleClaim.interactable);
+        Assert.EndsWith(" X 2", Play.Text("JobMoneyCounter"));
+    }
 }

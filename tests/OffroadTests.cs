@@ -225,4 +225,25 @@ public class OffroadTests
         shell.Run("send OffroadManager PlayHorn");
         Assert.False(Play.Obj("OffroadHorn").GetComponent<AudioSource>().isPlaying);
     }
+
+    [Fact]
+    public void RewardedAdsCloseTheFailurePagesAndDoubleTheCash()
+    {
+        Shell shell = Level(0);
+        shell.Run("send UIAnimation FallPageOpen true");
+        shell.Run("send UnityAds buttonIndexShow 5");
+        shell.Run("send UnityAds ShowRewardedAd");
+        Assert.False(Play.On("FallPanel"));
+        shell.Run("send UIAnimation WorkerPageOpen true");
+        shell.Run("send UnityAds buttonIndexShow 8");
+        shell.Run("send UnityAds ShowRewardedAd");
+        Assert.False(Play.On("WorkerPanel"));
+        StopInTheDropZone(shell);
+        int paid = PlayerPrefs.GetInt("MyMoney");
+        shell.Run("send UnityAds buttonIndexShow 9");
+        shell.Run("send UnityAds ShowRewardedAd");
+        Assert.Equal(2000f, Off.TotalCash);
+        Assert.Equal(paid + 2000, PlayerPrefs.GetInt("MyMoney"));
+        Assert.Equal("2000", Play.Text("TotalCashText"));
+    }
 }

@@ -54,12 +54,6 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            GameObject source = original as GameObject ?? (original as Component).gameObject;
-            return Instantiate(original, source.transform.position, source.transform.rotation);
-        }
-
         /// <summary>
         /// Copies the object's tree with its components' fields; references to objects inside the
         /// tree point at their copies. The copy lands at the scene root.
