@@ -22,8 +22,6 @@ public class CityTests
     static Shell Accepted(int city, int job)
     {
         Shell shell = AtJobPoint(city);
-        shell.Run("send NewUIManager LevelSelectScreenPrompt");
-        shell.Run("run 0.6");
         if (job > 1) PlayerPrefs.SetInt("unlockAllJobs", 1);
         shell.Run("send NewUIManager LevelSelectScreenPrompt");
         shell.Run("click JobButton" + job);
@@ -73,8 +71,6 @@ public class CityTests
     {
         Shell shell = AtJobPoint(1);
         shell.Run("send NewUIManager LevelSelectScreenPrompt");
-        shell.Run("run 0.6");
-        shell.Run("send NewUIManager LevelSelectScreenPrompt");
         Assert.Equal("钢材运输", Play.Text("JobButton1Title"));
         Assert.True(Pressable("JobButton0"));
         Assert.True(Pressable("JobButton1"));
@@ -93,8 +89,6 @@ public class CityTests
     public void AcceptStartsTheJob()
     {
         Shell shell = AtJobPoint(1);
-        shell.Run("send NewUIManager LevelSelectScreenPrompt");
-        shell.Run("run 0.6");
         shell.Run("send NewUIManager LevelSelectScreenPrompt");
         shell.Run("click JobButton1");
         shell.Run("click Accept");
