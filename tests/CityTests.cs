@@ -32,10 +32,7 @@ public class CityTests
 
     static void Deliver(Shell shell)
     {
-        Vector3 drop = Play.Obj("DropPoint(Clone)").transform.position;
-        shell.Run("move Truck0 " + drop.x + " 0 " + drop.z);
-        for (int w = 0; w < 4; w++) shell.Run("trigger enter DropPoint(Clone) Truck0Wheel" + w);
-        shell.Run("trigger stay DropPoint(Clone) Truck0Collider");
+        Play.Park(shell, "DropPoint(Clone)", "Truck0");
         shell.Run("run 4");
     }
 
@@ -120,8 +117,7 @@ public class CityTests
         Assert.True(TImerScript.instance.seconds <= 0);
         Assert.True(Play.On("TimeOutPanel"));
         Assert.Equal(0f, Time.timeScale);
-        shell.Run("send UnityAds buttonIndexShow 3");
-        shell.Run("send UnityAds ShowRewardedAd");
+        Play.Reward(shell, 3);
         Assert.Equal(1f, Time.timeScale);
         Assert.True(TImerScript.instance.startCounter);
         shell.Run("run 1");
@@ -477,32 +473,26 @@ public class CityTests
         Assert.Equal(1f, Time.timeScale);
     }
 
-    static void Reward(Shell shell, int index)
-    {
-        shell.Run("send UnityAds buttonIndexShow " + index);
-        shell.Run("send UnityAds ShowRewardedAd");
-    }
-
     [Fact]
     public void RewardedAdsRestoreTheGoodsAndTimeAndDoubleThePay()
     {
         Shell shell = Accepted(0, 0);
         Pm.GoodsDamageSlider.value = 0;
         shell.Run("send UIAnimation HealthPageOpen true");
-        Reward(shell, 2);
+        Play.Reward(shell, 2);
         Assert.False(Play.On("HealthPanel"));
         Assert.Equal(50f, Pm.GoodsDamageSlider.value);
         shell.Run("send UIAnimation HealthPageOpen true");
-        Reward(shell, 7);
+        Play.Reward(shell, 7);
         Assert.False(Play.On("HealthPanel"));
         shell.Run("send UIAnimation TimeOutPageOpen true");
         float left = TImerScript.instance.minutes;
-        Reward(shell, 6);
+        Play.Reward(shell, 6);
         Assert.False(Play.On("TimeOutPanel"));
         Assert.Equal(left + 1, TImerScript.instance.minutes);
         Deliver(shell);
         int paid = PlayerPrefs.GetInt("MyMoney");
-        Reward(shell, 4);
+        Play.Reward(shell, 4);
         Assert.Equal(paid + (int)Pm.TotalRev._earnedRewards, PlayerPrefs.GetInt("MyMoney"));
         Assert.False(Pm.DoubleClaim.interactable);
         Assert.EndsWith(" X 2", Play.Text("JobMoneyCounter"));

@@ -240,8 +240,7 @@ public class MenuTests
     public void RewardedAdsGrantGoldAndASkippedOneNothing()
     {
         Shell shell = Play.Load("garage");
-        shell.Run("send UnityAds buttonIndexShow 0");
-        shell.Run("send UnityAds ShowRewardedAd");
+        Play.Reward(shell, 0);
         Assert.Equal(700, PlayerPrefs.GetInt("MyMoney"));
         shell.Run("send UnityAds buttonIndexShow 1");
         shell.Run("send UnityAds FreeCashMenu");

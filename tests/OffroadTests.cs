@@ -17,21 +17,13 @@ public class OffroadTests
         return shell;
     }
 
-    static void StopInTheDropZone(Shell shell)
-    {
-        Vector3 drop = Play.Obj("DropObject(Clone)").transform.position;
-        shell.Run("move Truck0(Clone) " + drop.x + " 0 " + drop.z);
-        for (int w = 0; w < 4; w++) shell.Run("trigger enter DropObject(Clone) Truck0Wheel" + w);
-        shell.Run("trigger stay DropObject(Clone) Truck0Collider");
-    }
-
     [Fact]
     public void LevelCompletePaysCashAndTimeBonus()
     {
         Shell shell = Level(2);
         Assert.InRange(TImerScript.instance.minutes * 60 + TImerScript.instance.seconds, 239.8f, 240f);
         shell.Run("run 59.9");
-        StopInTheDropZone(shell);
+        Play.Park(shell, "DropObject(Clone)", "Truck0(Clone)");
         Assert.Equal(0f, Time.timeScale);
         Assert.True(Play.On("LevelCompletePanel"));
         Assert.Equal("700", Play.Text("CashText"));
@@ -48,7 +40,7 @@ public class OffroadTests
     {
         Shell shell = Level(0);
         PlayerPrefs.SetInt("twoex", 2);
-        StopInTheDropZone(shell);
+        Play.Park(shell, "DropObject(Clone)", "Truck0(Clone)");
         Assert.Equal(2000f, Off.TotalCash);
         Assert.Equal("500 X 2", Play.Text("CashText"));
         Assert.Equal(500 + 1000 + 2000, PlayerPrefs.GetInt("MyMoney"));
@@ -70,7 +62,7 @@ public class OffroadTests
     public void NextLevelAndRetries()
     {
         Shell shell = Level(0);
-        StopInTheDropZone(shell);
+        Play.Park(shell, "DropObject(Clone)", "Truck0(Clone)");
         shell.Run("send OffroadManager NextLevel");
         shell.Run("run 0.2");
         Assert.Equal(1, PlayerPrefs.GetInt("Levelnum"));
@@ -184,8 +176,7 @@ public class OffroadTests
         shell.Run("send FuelSystem NotiFiFuelEmpty false");
         shell.Run("run 1");
         Assert.False(Play.On("FuelFillEmpty"));
-        shell.Run("send UnityAds buttonIndexShow 10");
-        shell.Run("send UnityAds ShowRewardedAd");
+        Play.Reward(shell, 10);
         Assert.InRange(FuelSystem.instance.FuelValue, 99.9f, 100f);
         Assert.Equal(1f, Time.timeScale);
     }
@@ -231,17 +222,14 @@ public class OffroadTests
     {
         Shell shell = Level(0);
         shell.Run("send UIAnimation FallPageOpen true");
-        shell.Run("send UnityAds buttonIndexShow 5");
-        shell.Run("send UnityAds ShowRewardedAd");
+        Play.Reward(shell, 5);
         Assert.False(Play.On("FallPanel"));
         shell.Run("send UIAnimation WorkerPageOpen true");
-        shell.Run("send UnityAds buttonIndexShow 8");
-        shell.Run("send UnityAds ShowRewardedAd");
+        Play.Reward(shell, 8);
         Assert.False(Play.On("WorkerPanel"));
-        StopInTheDropZone(shell);
+        Play.Park(shell, "DropObject(Clone)", "Truck0(Clone)");
         int paid = PlayerPrefs.GetInt("MyMoney");
-        shell.Run("send UnityAds buttonIndexShow 9");
-        shell.Run("send UnityAds ShowRewardedAd");
+        Play.Reward(shell, 9);
         Assert.Equal(2000f, Off.TotalCash);
         Assert.Equal(paid + 2000, PlayerPrefs.GetInt("MyMoney"));
         Assert.Equal("2000", Play.Text("TotalCashText"));

@@ -22,6 +22,22 @@ public static class Play
         return shell;
     }
 
+    /// <summary>The truck's four wheels into a zone, then the truck staying in it.</summary>
+    public static void Park(Shell shell, string zone, string truck)
+    {
+        Vector3 at = Obj(zone).transform.position;
+        shell.Run("move " + truck + " " + at.x + " 0 " + at.z);
+        for (int w = 0; w < 4; w++) shell.Run("trigger enter " + zone + " Truck0Wheel" + w);
+        shell.Run("trigger stay " + zone + " Truck0Collider");
+    }
+
+    /// <summary>A rewarded ad for a button index, watched to the end unless a test says otherwise.</summary>
+    public static void Reward(Shell shell, int index)
+    {
+        shell.Run("send UnityAds buttonIndexShow " + index);
+        shell.Run("send UnityAds ShowRewardedAd");
+    }
+
     public static GameObject Obj(string name) { return Shell.Find(name); }
     public static string Text(string name) { return Obj(name).GetComponent<Text>().text; }
     public static bool On(string name) { return Obj(name).activeInHierarchy; }
