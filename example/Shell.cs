@@ -77,15 +77,17 @@ public class Shell
                     output.AppendLine("pressed " + w[1]);
                     break;
                 case "set":
-                    Set(Find(w[1]), w[2], string.Join(" ", w.Skip(3)));
-                    Find(w[1]).SendMessage("OnValidate");
+                    GameObject edited = Find(w[1]);
+                    Set(edited, w[2], string.Join(" ", w.Skip(3)));
+                    edited.SendMessage("OnValidate");
                     Host.Frame();
                     output.AppendLine("set " + w[2] + " = " + string.Join(" ", w.Skip(3)));
                     break;
                 case "move":
-                    Find(w[1]).transform.position = new Vector3(Float(w[2]), Float(w[3]), Float(w[4]));
+                    Transform moved = Find(w[1]).transform;
+                    moved.position = new Vector3(Float(w[2]), Float(w[3]), Float(w[4]));
                     Host.Frame();
-                    output.AppendLine("moved " + w[1] + " to " + Find(w[1]).transform.position);
+                    output.AppendLine("moved " + w[1] + " to " + moved.position);
                     break;
                 case "show":
                     if (w.Length > 1) ShowObject(Find(w[1]), output);

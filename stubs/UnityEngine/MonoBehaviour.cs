@@ -302,11 +302,11 @@ namespace UnityEngine
             co.done = true;
         }
 
-        static readonly Dictionary<string, MethodInfo[]> methodCache = new Dictionary<string, MethodInfo[]>();
+        static readonly Dictionary<(Type, string), MethodInfo[]> methodCache = new Dictionary<(Type, string), MethodInfo[]>();
 
         static MethodInfo[] Methods(Type type, string name)
         {
-            string key = type.FullName + "." + name;
+            var key = (type, name);
             if (!methodCache.TryGetValue(key, out MethodInfo[] found))
             {
                 var list = new List<MethodInfo>();
