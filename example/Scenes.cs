@@ -164,8 +164,8 @@ public static class Scenes
         GameObject settingBack = Go("SettingBack", setting);
         GameObject steerOn = Go("SteerOn", setting), touchOn = Go("TouchOn", setting), accelOn = Go("AccelerometerOn", setting);
         Slider effect = Bar("EffectSlider", setting, 1), music = Bar("MusicSlider", setting, 1);
-        GameObject pause = Panel("PausePanel", canvas, 7, 3);
-        GameObject exit = Panel("ExitPanel", canvas, 0, 2);
+        GameObject pause = Panel("PausePanel", canvas, 7, 0);
+        GameObject exit = Panel("ExitPanel", canvas, 0, 0);
         GameObject timer = Go("TimerPanel", canvas);
         GameObject miniMap = Go("MiniMap", canvas);
         miniMap.AddComponent<RectTransform>();
@@ -180,10 +180,10 @@ public static class Scenes
         GameObject gearBack = Go("GearBack", play), gearForward = Go("GearForward", play), gbi = Go("GBI", play, active: false), gfi = Go("GFI", play);
         GameObject passLight = Img("PassLight", play).gameObject;
         GameObject[] meters = Many(5, i => Go("Meter" + (i + 1), play));
-        GameObject complete = Panel("CompletePanel", canvas, 20, 2);
+        GameObject complete = Panel("CompletePanel", canvas, 20, 0);
         Button doubleClaim = Btn("DoubleClaim", complete);
-        GameObject goodsPanel = Panel("GoodsPanel", canvas, 4, 6);
-        GameObject timeOut = Panel("TimeOutPanel", canvas, 4, 6);
+        GameObject goodsPanel = Panel("GoodsPanel", canvas, 4, 0);
+        GameObject timeOut = Panel("TimeOutPanel", canvas, 4, 3);
         GameObject profileTruck = Go("TruckPanel", canvas);
         Text nameText = Label("TruckNameText", profileTruck), priceText = Label("TruckPriceText", profileTruck);
         GameObject buy = Go("BuyInGarage", profileTruck), priceButton = Go("PriceTextButton", profileTruck);
@@ -214,13 +214,13 @@ public static class Scenes
         c.trucks = Many(7, i => At(Truck(i, trucksAsPrefabs ? c.prefabs : c.world), 0, 0));
 
         // UIAnimation's own pages
-        GameObject modePanel = Panel("ModePanel", canvas, 1, 2, false);
+        GameObject modePanel = Panel("ModePanel", canvas, 1, 0, false);
         GameObject levelPanel = Panel("LevelPanel", canvas, 1, 0, false);
         Button[] levels = Many(20, i => Btn("Level" + i, levelPanel));
         GameObject[] locks = Many(20, i => Go("LevelLock" + i, levelPanel));
         Text loadLevel = Label("LoadLevelText", canvas);
-        GameObject fall = Panel("FallPanel", canvas, 4, 6, false), health = Panel("HealthPanel", canvas, 4, 6, false);
-        GameObject worker = Panel("WorkerPanel", canvas, 4, 6, false), levelComplete = Panel("LevelCompletePanel", canvas, 14, 2, false);
+        GameObject fall = Panel("FallPanel", canvas, 4, 3, false), health = Panel("HealthPanel", canvas, 4, 3, false);
+        GameObject worker = Panel("WorkerPanel", canvas, 4, 3, false), levelComplete = Panel("LevelCompletePanel", canvas, 14, 1, false);
         GameObject fuelEmptyPanel = Go("FuelEmptyPanel", canvas, active: false);
         GameObject steps = Go("Steps", canvas);
         GameObject[] step1 = Many(1, i => Go("Step1", steps)), step2 = Many(1, i => Go("Step2", steps)), step3 = Many(1, i => Go("Step3", steps));
@@ -567,8 +567,8 @@ public static class Scenes
         FuelSystem fuel = Go("FuelSystem", c.world).AddComponent<FuelSystem>();
         fuel.FuelImage = Img("FuelBar", Child(c.canvas, "PlayPanel"));
         fuel.FuelFillPrompt = Panel("FuelFillPrompt", c.canvas, 3, 2, false);
-        fuel.FuelFillEmpty = Panel("FuelFillEmpty", c.canvas, 3, 6, false);
-        fuel.FuelGameOver = Panel("FuelGameOver", c.canvas, 4, 1, false);
+        fuel.FuelFillEmpty = Panel("FuelFillEmpty", c.canvas, 3, 3, false);
+        fuel.FuelGameOver = Panel("FuelGameOver", c.canvas, 4, 0, false);
     }
 
     static void PlayTwo()

@@ -210,16 +210,16 @@ public class FuelSystem : MonoBehaviour
 
         // Listeners are cleared first, so repeated calls don't stack several ad requests on the
         // one button.
-        FuelFillEmpty.GetComponentsInChildren<Button>()[2].onClick.RemoveAllListeners();
-        FuelFillEmpty.GetComponentsInChildren<Button>()[2].onClick.AddListener(() =>
+        FuelFillEmpty.GetComponentsInChildren<Button>(true)[2].onClick.RemoveAllListeners();
+        FuelFillEmpty.GetComponentsInChildren<Button>(true)[2].onClick.AddListener(() =>
         {
             AndroidJavaClass activityClass1 = new AndroidJavaClass("com.example.trucks.MainActivity");
             activityClass1.CallStatic("ShowAd", "s_ad_fuel");
         });
 
         // The third button is shown only when an ad may be shown.
-        if (PlayManager.ifAdShow) { FuelFillEmpty.GetComponentsInChildren<Text>()[1].text = "免费加满油"; FuelFillEmpty.GetComponentsInChildren<Button>()[2].gameObject.SetActive(true); }
-        else { FuelFillEmpty.GetComponentsInChildren<Text>()[1].text = "卡车是很废油的，请不要绕路"; FuelFillEmpty.GetComponentsInChildren<Button>()[2].gameObject.SetActive(false); }
+        if (PlayManager.ifAdShow) { FuelFillEmpty.GetComponentsInChildren<Text>()[1].text = "免费加满油"; FuelFillEmpty.GetComponentsInChildren<Button>(true)[2].gameObject.SetActive(true); }
+        else { FuelFillEmpty.GetComponentsInChildren<Text>()[1].text = "卡车是很废油的，请不要绕路"; FuelFillEmpty.GetComponentsInChildren<Button>(true)[2].gameObject.SetActive(false); }
 
         PromptObject(FuelFillEmpty, Active);
 

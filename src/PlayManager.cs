@@ -1149,7 +1149,7 @@ public class PlayManager : MonoBehaviour
             else
             {
                 NoCoinPromptPanel.GetComponentsInChildren<Text>()[0].text = "您的金币不足";
-                NoCoinPromptPanel.GetComponentsInChildren<Button>()[1].gameObject.SetActive(false);
+                NoCoinPromptPanel.GetComponentsInChildren<Button>(true)[1].gameObject.SetActive(false);
                 NoCoinPromptPanel.SetActive(true);
             }
 

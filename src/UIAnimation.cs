@@ -953,9 +953,9 @@ public class UIAnimation : MonoBehaviour
         FallPanel.GetComponentsInChildren<Text>()[2].text = "好的";
         // Listeners are cleared first because this runs on every open. Without the clear, each
         // open adds another handler and one click requests several ads.
-        FallPanel.GetComponentsInChildren<Button>()[2].onClick.RemoveAllListeners();
+        FallPanel.GetComponentsInChildren<Button>(true)[2].onClick.RemoveAllListeners();
 
-        FallPanel.GetComponentsInChildren<Button>()[2].onClick.AddListener(delegate () 
+        FallPanel.GetComponentsInChildren<Button>(true)[2].onClick.AddListener(delegate () 
         {
             using (AndroidJavaClass aj = new AndroidJavaClass("com.bratelio.ozkcmn.MainActivity"))
             {
@@ -968,11 +968,11 @@ public class UIAnimation : MonoBehaviour
         if (PlayManager.ifAdShow){
             FallPanel.GetComponentsInChildren<Text>()[1].text = "免费复活";
 
-            FallPanel.GetComponentsInChildren<Button>()[2].gameObject.SetActive(true);
+            FallPanel.GetComponentsInChildren<Button>(true)[2].gameObject.SetActive(true);
         }
         else{
             FallPanel.GetComponentsInChildren<Text>()[1].text = "小心驾驶，山谷下不是您的目的地";
-            FallPanel.GetComponentsInChildren<Button>()[2].gameObject.SetActive(false);
+            FallPanel.GetComponentsInChildren<Button>(true)[2].gameObject.SetActive(false);
 
         }
         FallPanel.SetActive(Active);
@@ -1054,9 +1054,9 @@ public class UIAnimation : MonoBehaviour
 
         HealthPanel.GetComponentsInChildren<Text>()[0].text = "车辆受损";
         HealthPanel.GetComponentsInChildren<Text>()[2].text = "好的";
-        HealthPanel.GetComponentsInChildren<Button>()[2].onClick.RemoveAllListeners();
+        HealthPanel.GetComponentsInChildren<Button>(true)[2].onClick.RemoveAllListeners();
 
-        HealthPanel.GetComponentsInChildren<Button>()[2].onClick.AddListener(delegate ()
+        HealthPanel.GetComponentsInChildren<Button>(true)[2].onClick.AddListener(delegate ()
         {
             using (AndroidJavaClass aj = new AndroidJavaClass("com.bratelio.ozkcmn.MainActivity"))
             {
@@ -1067,13 +1067,13 @@ public class UIAnimation : MonoBehaviour
         if (PlayManager.ifAdShow)
         {
             HealthPanel.GetComponentsInChildren<Text>()[1].text = "免费复活";
-            HealthPanel.GetComponentsInChildren<Button>()[2].gameObject.SetActive(true);
+            HealthPanel.GetComponentsInChildren<Button>(true)[2].gameObject.SetActive(true);
             
         }
         else
         {
             HealthPanel.GetComponentsInChildren<Text>()[1].text = "小心驾驶，保证车辆和货物的安全";
-            HealthPanel.GetComponentsInChildren<Button>()[2].gameObject.SetActive(false);
+            HealthPanel.GetComponentsInChildren<Button>(true)[2].gameObject.SetActive(false);
 
         }
 
@@ -1120,9 +1120,9 @@ public class UIAnimation : MonoBehaviour
        
         TimeOutPanel.GetComponentsInChildren<Text>()[0].text = "没时间了";
         TimeOutPanel.GetComponentsInChildren<Text>()[2].text = "好的";
-        TimeOutPanel.GetComponentsInChildren<Button>()[2].onClick.RemoveAllListeners();
+        TimeOutPanel.GetComponentsInChildren<Button>(true)[2].onClick.RemoveAllListeners();
 
-        TimeOutPanel.GetComponentsInChildren<Button>()[2].onClick.AddListener(delegate ()
+        TimeOutPanel.GetComponentsInChildren<Button>(true)[2].onClick.AddListener(delegate ()
         {
             using (AndroidJavaClass aj = new AndroidJavaClass("com.bratelio.ozkcmn.MainActivity"))
             {
@@ -1133,13 +1133,13 @@ public class UIAnimation : MonoBehaviour
         if (PlayManager.ifAdShow)
         {
             TimeOutPanel.GetComponentsInChildren<Text>()[1].text = "免费获得时间";
-            TimeOutPanel.GetComponentsInChildren<Button>()[2].gameObject.SetActive(true);
+            TimeOutPanel.GetComponentsInChildren<Button>(true)[2].gameObject.SetActive(true);
 
         }
         else
         {
             TimeOutPanel.GetComponentsInChildren<Text>()[1].text = "未按时把货物送到";
-            TimeOutPanel.GetComponentsInChildren<Button>()[2].gameObject.SetActive(false);
+            TimeOutPanel.GetComponentsInChildren<Button>(true)[2].gameObject.SetActive(false);
 
         }
 
@@ -1179,9 +1179,9 @@ public class UIAnimation : MonoBehaviour
     {
         WorkerPanel.GetComponentsInChildren<Text>()[0].text = "撞人了";
         WorkerPanel.GetComponentsInChildren<Text>()[2].text = "好的";
-        WorkerPanel.GetComponentsInChildren<Button>()[2].onClick.RemoveAllListeners();
+        WorkerPanel.GetComponentsInChildren<Button>(true)[2].onClick.RemoveAllListeners();
 
-        WorkerPanel.GetComponentsInChildren<Button>()[2].onClick.AddListener(delegate ()
+        WorkerPanel.GetComponentsInChildren<Button>(true)[2].onClick.AddListener(delegate ()
         {
             using (AndroidJavaClass aj = new AndroidJavaClass("com.bratelio.ozkcmn.MainActivity"))
             {
@@ -1192,13 +1192,13 @@ public class UIAnimation : MonoBehaviour
         if (PlayManager.ifAdShow)
         {
             WorkerPanel.GetComponentsInChildren<Text>()[1].text = "免费复活";
-            WorkerPanel.GetComponentsInChildren<Button>()[2].gameObject.SetActive(true);
+            WorkerPanel.GetComponentsInChildren<Button>(true)[2].gameObject.SetActive(true);
 
         }
         else
         {
             WorkerPanel.GetComponentsInChildren<Text>()[1].text = "小心驾驶，您撞倒了一位工人";
-            WorkerPanel.GetComponentsInChildren<Button>()[2].gameObject.SetActive(false);
+            WorkerPanel.GetComponentsInChildren<Button>(true)[2].gameObject.SetActive(false);
 
         }
 

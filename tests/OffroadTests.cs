@@ -108,6 +108,22 @@ public class OffroadTests
     }
 
     [Fact]
+    public void APageOpenedAgainFindsItsHiddenAdButton()
+    {
+        Shell shell = Level(0, true);
+        for (int i = 0; i < 3; i++)
+        {
+            shell.Run("send UIAnimation FallPageOpen true");
+            Assert.True(Play.On("FallPanel"));
+            Assert.False(Play.On("FallPanelButton2"));
+            shell.Run("send UIAnimation FallPageOpen false");
+        }
+        shell.Run("send PlayManager setAdShow show");
+        shell.Run("send UIAnimation FallPageOpen true");
+        Assert.True(Play.On("FallPanelButton2"));
+    }
+
+    [Fact]
     public void FreeModeStaysOnTheFirstStep()
     {
         Shell shell = Level(0, true);

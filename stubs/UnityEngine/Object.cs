@@ -190,22 +190,25 @@ namespace UnityEngine
             return all.Length > 0 ? all[0] : default(T);
         }
 
+        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
+
         /// <summary>
-        /// This object and its children in order, depth first, skipping children switched off.
+        /// This object and its children in order, depth first, skipping children switched off
+        /// unless includeInactive.
         /// </summary>
-        public T[] GetComponentsInChildren<T>()
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             var found = new List<T>();
-            Collect(found);
+            Collect(found, includeInactive);
             return found.ToArray();
         }
 
-        void Collect<T>(List<T> found)
+        void Collect<T>(List<T> found, bool includeInactive)
         {
             foreach (Component c in components)
                 if (c is T t) found.Add(t);
             foreach (Transform child in tr.children)
-                if (child.gameObject.active) child.gameObject.Collect(found);
+                if (includeInactive || child.gameObject.active) child.gameObject.Collect(found, includeInactive);
         }
 
         public static GameObject FindGameObjectWithTag(string tag)
@@ -241,6 +244,7 @@ namespace UnityEngine
         public T GetComponent<T>() { return go.GetComponent<T>(); }
         public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
         public bool CompareTag(string tag) { return go.CompareTag(tag); }
     }
 
