@@ -426,7 +426,8 @@ public static class Scenes
             mst._currentCityIndex = i;
             mst.JobSelection = map;
         }
-        Go("StartPinIcon", Go("StartPin", canvas, "MissionStartPoint"));
+        GameObject startPin = Go("StartPin", canvas, "MissionStartPoint");
+        Go("StartPinIcon", startPin);
         GameObject[] routes = Many(20, i => Go("Route" + i, world, active: false));
         for (int city = 0; city < 4; city++)
         {
@@ -449,11 +450,13 @@ public static class Scenes
             gm._gmMissionsLevels.Add(new GameLevels { _cityNo = city, _missions = missions });
         }
 
-        // the drop point prefab
+        // the drop point prefab: the finishing script, its zone, and the delivered load
         GameObject dropPrefab = Go("DropPoint", c.prefabs);
-        dropPrefab.AddComponent<BoxCollider>();
-        DropPoinTrigger dropTrigger = dropPrefab.AddComponent<DropPoinTrigger>();
-        dropTrigger.instance = Go("DropPointIcon", dropPrefab).AddComponent<bl_MiniMapItem>();
+        GameObject dropZone = Go("DropZone", dropPrefab);
+        dropZone.AddComponent<BoxCollider>();
+        DropPoinTrigger dropTrigger = dropZone.AddComponent<DropPoinTrigger>();
+        dropTrigger.instance = Go("DropPointIcon", dropZone).AddComponent<bl_MiniMapItem>();
+        Go("LoadedTruck", dropPrefab, "loadedTruck");
         gm._dropPoint = dropPrefab;
 
         // city trailers, and a trailer to pick up
@@ -477,7 +480,6 @@ public static class Scenes
         GameObject pickupTrigger = Go("TrailerPickupTrigger", pickup);
         pickupTrigger.AddComponent<BoxCollider>();
         pickupTrigger.AddComponent<SelectTrailerTriggerScript>();
-        Go("LoadedTruck", world, "loadedTruck");
 
         // the HUD's managers and the finish panel's counters
         GameObject timerPanel = Child(canvas, "TimerPanel");
@@ -504,9 +506,9 @@ public static class Scenes
         uim._swipeInages = Many(4, i => Art("Swipe" + i));
         uim._steeringButtons = Img("SteeringButtons", canvas).gameObject;
         uim._buttonsCOntrols = Img("ButtonControls", canvas).gameObject;
-        uim._currentMissionTriggerPoint = Go("MissionTriggerPoint", world);
-        uim._levelCompletePannelFinishScreen = complete;
-        NewDropPoint drop = Go("DropPointManager", world).AddComponent<NewDropPoint>();
+        uim._currentMissionTriggerPoint = startPin;
+        uim._levelCompletePannelFinishScreen = Go("FinishScreen", complete);
+        NewDropPoint drop = dropPrefab.AddComponent<NewDropPoint>();
         drop._uimng = uim; drop._gmngInst = gm; drop._tmInst = timer;
         drop._toytymBonus = timeBonus; drop._dstb = distanceBonus; drop._jbInst = jobMoney; drop._toRb = total;
         drop._gdch = damage; drop._traffcVic = traffic; drop._totalrvnInst = total; drop._experInts = experience;

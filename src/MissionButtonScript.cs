@@ -35,6 +35,7 @@ public class MissionButtonScript : MonoBehaviour
     }
     public void LockUnlockMission()
     {       
+        _currentCity = NewGameManager.instance._currentCityNo;
          // Title and pay are shown whether the job is locked or not; only the lock state changes
          // below.
          _shipmentTitles.text = _gmInstance._gmMissionsLevels[_currentCity]._missions[_missionIndex]._shipMentTitle;

@@ -98,8 +98,12 @@ public class NewUIManager : MonoBehaviour
     {
         GameObject startIcon = GameObject.FindGameObjectWithTag("MissionStartPoint");
         // Hiding the pin keeps the mission start point from firing again while the prompt is open.
-        startIcon.SetActive(false);
-        startIcon.transform.GetChild(0).gameObject.SetActive(false);   //set the child of loaction pin icon off
+        // Only ContinueLevelCOmplete shows it again, so on a later visit it may already be hidden.
+        if (startIcon != null)
+        {
+            startIcon.SetActive(false);
+            startIcon.transform.GetChild(0).gameObject.SetActive(false);   //set the child of loaction pin icon off
+        }
 
         int _lvlindx = 0;
         // Children 4 to 8 of the prompt are the five mission buttons, filled from missions 0 to 4

@@ -1876,6 +1876,7 @@ public class PlayManager : MonoBehaviour
             if (MissionActive)
             {
                 OnceInFiveSec = true;
+                Gold = PlayerPrefs.GetInt("MyMoney");
                 // Any speed over 100 charges a flat 100 and shows the fine against InCityLimit.
                 // The fine is charged only while neither limit flag is set. Both flags clear once
                 // speed drops to 100 or below, so each continuous spell over the limit costs once.

@@ -57,6 +57,7 @@ public class TImerScript : MonoBehaviour
 				if (seconds == 0 || seconds < 0)
 				if (minutes == 0) {
                     startCounter = false;
+                    seconds = 0;
                     timerText.text = "00 : 00";
                     Scene thisScene = SceneManager.GetActiveScene ();
                         // In PlayOne, the time-out panel opens only while a mission is active;

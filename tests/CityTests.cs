@@ -23,16 +23,21 @@ public class CityTests
     {
         Shell shell = AtJobPoint(city);
         if (job > 1) PlayerPrefs.SetInt("unlockAllJobs", 1);
+        Take(shell, job);
+        return shell;
+    }
+
+    static void Take(Shell shell, int job)
+    {
         shell.Run("send NewUIManager LevelSelectScreenPrompt");
         shell.Run("click JobButton" + job);
         shell.Run("click Accept");
         shell.Run("send FuelSystem NotiFiFuelFillCity false");
-        return shell;
     }
 
     static void Deliver(Shell shell)
     {
-        Play.Park(shell, "DropPoint(Clone)", "Truck0");
+        Play.Park(shell, "DropZone", "Truck0");
         shell.Run("run 4");
     }
 
@@ -114,7 +119,7 @@ public class CityTests
         Assert.Equal("02 : 59", Play.Text("TimerText"));
         shell.Run("run 180");
         Assert.Equal(0f, TImerScript.instance.minutes);
-        Assert.True(TImerScript.instance.seconds <= 0);
+        Assert.Equal("00 : 00", Play.Text("TimerText"));
         Assert.True(Play.On("TimeOutPanel"));
         Assert.Equal(0f, Time.timeScale);
         Play.Reward(shell, 3);
@@ -153,20 +158,19 @@ public class CityTests
     public void SpeedOverTheLimitIsFinedOncePerSpell()
     {
         Shell shell = Accepted(0, 0);
-        PlayerPrefs.SetInt("MyMoney", 500);
-        Pm.Gold = 500;
+        PlayerPrefs.SetInt("MyMoney", 2000);
         shell.Run("set Truck0 RCCCarControllerV2.speed 120");
         Assert.Equal("120 Km/h", Play.Text("SpeedText"));
         shell.Run("run 5.5");
-        Assert.Equal(400, PlayerPrefs.GetInt("MyMoney"));
+        Assert.Equal(1900, PlayerPrefs.GetInt("MyMoney"));
         Assert.True(Play.On("FinePanel"));
         Assert.Equal("限速 = 50 KMPH\n总罚款 = 100 $", Play.Text("SpeedFineText"));
         shell.Run("run 10");
-        Assert.Equal(400, PlayerPrefs.GetInt("MyMoney"));
+        Assert.Equal(1900, PlayerPrefs.GetInt("MyMoney"));
         shell.Run("set Truck0 RCCCarControllerV2.speed 60");
         shell.Run("run 5.5");
         Assert.False(Play.On("FinePanel"));
-        Pm.Gold = 60;
+        PlayerPrefs.SetInt("MyMoney", 60);
         shell.Run("set Truck0 RCCCarControllerV2.speed 120");
         shell.Run("run 5.5");
         Assert.Equal(0, PlayerPrefs.GetInt("MyMoney"));
@@ -285,8 +289,7 @@ public class CityTests
     [Fact]
     public void NextJobIsUnlockedOnlyBelowTheLast()
     {
-        Shell shell = Play.Load("PlayOne");
-        NewGameManager.instance._currentCityNo = 3;
+        Shell shell = Accepted(3, 0);
         NewGameManager.instance._currMissionIndex = 3;
         NewDropPoint.instance.UnlockNextMission();
         Assert.Equal(1, PlayerPrefs.GetInt("73"));
@@ -299,12 +302,12 @@ public class CityTests
     [Fact]
     public void SavedExperienceGivesTheLevelByItsThresholds()
     {
-        Shell shell = Play.Load("PlayOne");
+        Shell shell = Accepted(0, 0);
         foreach (var (xp, level) in new[] { (99, 0), (100, 1), (299, 1), (300, 2), (14999, 15) })
         {
             PlayerPrefs.SetInt("curLvl", 0);
             PlayerPrefs.SetInt("xpPoints", xp);
-            shell.Run("send DropPointManager XpPointsAndLevelUp");
+            shell.Run("send DropPoint(Clone) XpPointsAndLevelUp");
             Assert.Equal(level, PlayerPrefs.GetInt("curLvl"));
         }
     }
@@ -321,11 +324,38 @@ public class CityTests
         Assert.True(Play.On("PickPoint3"));
         Assert.True(Play.On("JobPoint0"));
         Assert.False(Pm.PlayerRB.isKinematic);
+    }
+
+    [Fact]
+    public void LaterRoundsListTheCitysJobsAndArePaid()
+    {
+        Shell shell = Accepted(1, 0);
+        Deliver(shell);
+        shell.Run("send PlayManager MissionContinue");
+        Play.Park(shell, "JobPoint2", "Truck0");
+        shell.Run("send NewUIManager LevelSelectScreenPrompt");
+        Assert.Equal("1450", Play.Text("JobButton1Cost"));
+        Assert.True(Pressable("JobButton1"));
+        Assert.False(Pressable("JobButton2"));
+        Take(shell, 1);
+        int saved = PlayerPrefs.GetInt("MyMoney");
+        Deliver(shell);
+        Assert.Equal("$2150", Play.Text("TotalCounter"));
+        Assert.Equal(saved + 2150, PlayerPrefs.GetInt("MyMoney"));
+
+        shell.Run("send PlayManager MissionContinue");
         shell.Run("send NewUIManager ContinueLevelCOmplete");
         shell.Run("run 4");
+        Assert.False(Play.On("CompletePanel"));
         Assert.Same(Play.Obj("Truck0").transform, RCCCarCamera.instance.playerCar);
         Assert.Equal(0f, Play.Obj("TimeBonusCounter").GetComponent<TotalTImeBonus>()._rewards);
-        Assert.Equal("00 : 00", Play.Text("TimerText"));
+        Play.Park(shell, "JobPoint1", "Truck0");
+        Take(shell, 1);
+        saved = PlayerPrefs.GetInt("MyMoney");
+        Deliver(shell);
+        Assert.Equal("$2050", Play.Text("TotalCounter"));
+        Assert.Equal(saved + 2050, PlayerPrefs.GetInt("MyMoney"));
+        Assert.StartsWith("sent", shell.Run("send NewUIManager ContinueLevelCOmplete"));
     }
 
     [Fact]
