@@ -167,6 +167,7 @@ public class Shell
 
     static void ShowScreen(StringBuilder output)
     {
+        output.AppendLine("timeScale " + Time.timeScale + ", volume " + AudioListener.volume + ", targetFrameRate " + Application.targetFrameRate);
         foreach (GameObject g in Host.Objects.Where(g => g.activeInHierarchy))
         {
             foreach (Text t in Components(g).OfType<Text>())
@@ -182,12 +183,11 @@ public class Shell
 
     static void ShowObject(GameObject g, StringBuilder output, string indent = "")
     {
-        output.AppendLine(indent + g.name + (g.activeSelf ? "" : " (off)") + (g.tag != "Untagged" ? " tag " + g.tag : "") + " at " + g.transform.position);
+        output.AppendLine(indent + g.name + (g.activeSelf ? "" : " (off)") + (g.tag != "Untagged" ? " tag " + g.tag : "") + " at " + g.transform.position + " rotation " + g.transform.rotation);
         foreach (Component c in Components(g))
         {
             if (c is Transform) continue;
-            output.AppendLine(indent + "  " + c.GetType().Name + (c is Text t ? ": " + t.text : ""));
-            if (!(c is MonoBehaviour)) continue;
+            output.AppendLine(indent + "  " + c.GetType().Name + (c is Behaviour b && !b.enabled ? " (off)" : ""));
             foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
             {
                 object v = f.GetValue(c);

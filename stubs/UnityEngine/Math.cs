@@ -138,6 +138,13 @@ namespace UnityEngine
             p[3, 2] = -1f;
             return p;
         }
+
+        public override string ToString()
+        {
+            var rows = new string[4];
+            for (int r = 0; r < 4; r++) rows[r] = this[r, 0].ToString("F3") + " " + this[r, 1].ToString("F3") + " " + this[r, 2].ToString("F3") + " " + this[r, 3].ToString("F3");
+            return "[" + string.Join("; ", rows) + "]";
+        }
     }
 
     public struct Rect
