@@ -247,9 +247,9 @@ public static class Scenes
             pm.HeadLight_On_UI = headLight; pm.EngineStart_UI = engine; pm.HandBrake_UI = handBrake;
             pm.FuelSlider = fuel; pm.GoodsDamageSlider = goods; pm.MaxHealth = 100; pm.MinDamage = 10;
             pm.SteerOn = steerOn; pm.TouchOn = touchOn; pm.AccelerometerOn = accelOn;
-            pm.SteerText = setting.GetComponentsInChildren<Text>()[1];
-            pm.TouchText = setting.GetComponentsInChildren<Text>()[2];
-            pm.AccelerometerText = setting.GetComponentsInChildren<Text>()[3];
+            pm.SteerText = setting.GetComponentsInChildren<Text>()[3];
+            pm.TouchText = setting.GetComponentsInChildren<Text>()[1];
+            pm.AccelerometerText = setting.GetComponentsInChildren<Text>()[2];
             pm.ControlColor = Color.green;
             pm.Meter1 = meters[0]; pm.Meter2 = meters[1]; pm.Meter3 = meters[2]; pm.Meter4 = meters[3]; pm.Meter5 = meters[4];
             pm.MinMapObj = minMapObj; pm.MapTransform = mapTransform; pm.VersionText = version; pm.DoubleClaim = doubleClaim;
@@ -329,6 +329,7 @@ public static class Scenes
         Go("AdMobManager").AddComponent<adMobManager>();
         Go("AdMob").AddComponent<AbMobObject>();
         Map(c);
+        c.wire += (pm, ui) => ui.HomePage[0] = Child(c.canvas, "HomeGarage").AddComponent<DOTweenAnimation>();
         Finish(c);
     }
 
@@ -579,7 +580,7 @@ public static class Scenes
         GameObject canvas = c.canvas, world = c.world;
         GameObject complete = Child(canvas, "LevelCompletePanel");
         OffroadManager off = Go("OffroadManager", world).AddComponent<OffroadManager>();
-        off.CashText = Label("CashText", complete); off.TimerText = Label("TimeTakenText", complete);
+        off.CashText = Label("CashText", complete); off.TimerText = Label("TimeLeftText", complete);
         off.TimerText2 = Label("TimerText2", complete); off.TimerText3 = Label("TimerText3", complete);
         off.DistanceText = Label("LevelDistanceText", complete); off.HealthBonusText = Label("HealthBonusText", complete);
         off.TimeBonusText = Label("TimeBonusText", complete); off.TotalCashText = Label("TotalCashText", complete);
@@ -618,7 +619,7 @@ public static class Scenes
             GameObject barrel = At(Go("Barrel" + i, world), 3 * i, i < 3 ? 53 : 75);
             barrel.AddComponent<Rigidbody>();
             barrel.AddComponent<BoxCollider>();
-            if (i == 0) Go("Barrel0Lid", barrel).AddComponent<BoxCollider>();
+            if (i == 0) At(Go("Barrel0Lid", barrel), 0, 53).AddComponent<BoxCollider>();
         }
         GameObject fire = At(Go("Fire", world), 20, 50);
         fire.AddComponent<UnityStandardAssets.Effects.ExtinguishableParticleSystem>();

@@ -18,6 +18,10 @@ public class MenuTests
         Assert.Equal(0f, Time.timeScale);
         shell.Run("send UIAnimation SettingsToGarage");
         Assert.Equal(1f, Time.timeScale);
+        Assert.True(Play.On("HomeGarage"));
+        int logged = Host.Log.Count;
+        shell.Run("key Escape");
+        Assert.Contains("Android com.bratelio.ozkcmn.MainActivity.ShowAd(exit)", Host.Log.Skip(logged));
         shell.Run("send PlayManager PanelSettings 4");
         Assert.Equal(0f, Time.timeScale);
         Assert.True(Play.On("PausePanel"));
@@ -27,15 +31,16 @@ public class MenuTests
     public void EachControlsCodeMarksItsLabel()
     {
         Shell shell = Play.Load("garage");
-        string[] labels = { "SettingPanelText1", "SettingPanelText2", "SettingPanelText3" };
+        string[] labels = { "方向盘", "虚拟按钮", "重力感应" };
         string[] marks = { "SteerOn", "TouchOn", "AccelerometerOn" };
+        Text[] texts = Play.Obj("SettingPanel").GetComponentsInChildren<Text>();
         for (int code = 1; code <= 3; code++)
         {
             shell.Run("send PlayManager PanelSettings " + (12 + code));
             Assert.Equal(code, PlayerPrefs.GetInt("ControlsSet"));
             for (int i = 0; i < 3; i++)
             {
-                Assert.Equal(i == code - 1 ? Color.green : Color.white, Play.Obj(labels[i]).GetComponent<Text>().color);
+                Assert.Equal(i == code - 1 ? Color.green : Color.white, texts.Single(t => t.text == labels[i]).color);
                 Assert.Equal(i == code - 1, Play.On(marks[i]));
             }
         }
