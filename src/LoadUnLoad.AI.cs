@@ -5,7 +5,7 @@ public partial class LoadUnLoad
 {
     /// <summary>
     /// While the truck stays inside, copies each LoadList item at its own pose, one per SpawnTime,
-    /// then starts over after ReSpawnTime. Leaving an Exit-type trigger clears SpawnContinue and
+    /// then starts over after ReSpawnTime. The truck leaving the trigger clears SpawnContinue and
     /// ends the run.
     /// </summary>
     IEnumerator LoadEnterAI()

@@ -72,7 +72,7 @@ public partial class LoadUnLoad : MonoBehaviour
             }
             if (SpawnActive && other.gameObject.CompareTag("mainTruck"))
             {
-                // Stays true until the truck leaves an Exit-type trigger.
+                // Stays true until the truck leaves the trigger.
                 SpawnContinue = true;
                 StartCoroutine(LoadEnterAI());
             }
@@ -164,10 +164,10 @@ public partial class LoadUnLoad : MonoBehaviour
             {
                 Destroy(other.gameObject, 0.2f);
             }
-            if (SpawnActive && other.gameObject.CompareTag("mainTruck"))
-            {
-                SpawnContinue = false;
-            }
+        }
+        if (SpawnActive && other.gameObject.CompareTag("mainTruck"))
+        {
+            SpawnContinue = false;
         }
     }
     /// <summary>

@@ -93,7 +93,6 @@ public class WorldTests
         Assert.Equal(3, Host.Objects.Count(g => g.name == "Crate0(Clone)" || g.name == "Crate1(Clone)" || g.name == "Crate2(Clone)"));
         shell.Run("run 1.7");
         Assert.Equal(2, Host.Objects.Count(g => g.name == "Crate0(Clone)"));
-        shell.Run("set Warehouse LoadUnLoad.ActiveTrigger Exit");
         shell.Run("trigger exit Warehouse Truck0Collider");
         int copies = Host.Objects.Count(g => g.name.EndsWith("(Clone)"));
         shell.Run("run 5");
