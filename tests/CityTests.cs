@@ -180,7 +180,6 @@ public class CityTests
     public void SpeedIsCheckedEveryIntervalNotEveryFrame()
     {
         Shell shell = Accepted(0, 0);
-        Pm.Gold = 1000;
         shell.Run("run 1");
         shell.Run("set Truck0 RCCCarControllerV2.speed 120");
         shell.Run("run 3");
