@@ -110,7 +110,7 @@ public class NewDropPoint : MonoBehaviour
 				_dstb._startCounter = true;
 				yield return new WaitForSeconds (0.32f);
 
-				_experInts._earnedRewards = 400f;//经验值显示并数数
+				_experInts._earnedRewards = _xpthisMission;//经验值显示并数数
 				_experInts._startCounter = true;
 				yield return new WaitForSeconds (1.15f);
 

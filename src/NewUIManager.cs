@@ -144,13 +144,12 @@ public class NewUIManager : MonoBehaviour
         float _timeTaken = (tymeu.minutes * 60) + (tymeu.seconds);
 
 
-        // Example: a limit of 300 s and 240 s taken gives 60, then 60 * 500 / 300 = 100. The Abs
-        // means an overrun of 60 s also pays 100. The result is capped at 500, and a zero limit
-        // divides by zero.
+        // Example: a limit of 300 s and 240 s taken gives 60, then 60 * 500 / 300 = 100. An overrun
+        // pays 0. The result is capped at 500, and a zero limit divides by zero.
         float timeBonuss = Mathf.RoundToInt(_timeLimit - _timeTaken);
 
         timeBonuss = timeBonuss * 500f / (_timeLimit);
-        timeBonuss = Mathf.Abs(timeBonuss);
+        timeBonuss = Mathf.Max(timeBonuss, 0);
 
         if (timeBonuss > 500)
         {

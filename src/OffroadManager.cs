@@ -266,8 +266,8 @@ public class OffroadManager : MonoBehaviour
         if (PlayerPrefs.GetInt("twoex") == 2)
         {
             PlayManager.instance.DoubleClaim.interactable = false;
-            Instance.TotalCash = Instance.TotalCash * 2;
             PlayManager.instance.Gold += (int)Instance.TotalCash;
+            Instance.TotalCash = Instance.TotalCash * 2;
             PlayManager.instance.SetGold();
             Instance.CashText.text = Instance.CashText.text + " X 2";
             Instance.TimeBonusText.text = Instance.TimeBonusText.text + " X 2";
@@ -316,7 +316,7 @@ public class OffroadManager : MonoBehaviour
 
         result = (result * 500) / Myresult;
 
-        TimeBonus = Mathf.Abs(result);
+        TimeBonus = Mathf.Max(result, 0);
 
         if (TimeBonus > 500)
         {

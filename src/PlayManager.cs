@@ -806,8 +806,8 @@ public class PlayManager : MonoBehaviour
         MiniMap.SetActive(false);
         TrailerM.TrailerOff();
         NewAcceptButtonScript.instance.ThisButton.interactable = false;
-        // The first call stores 0 without counting. Later calls compute stored + 1 into dropCount
-        // but do not write it back here.
+        // The first call stores 0 without counting. Later calls save stored + 1, also kept in
+        // dropCount.
         if (!PlayerPrefs.HasKey("DropCount"))
         {
             PlayerPrefs.SetInt("DropCount", 0);
@@ -815,6 +815,7 @@ public class PlayManager : MonoBehaviour
         else
         {
             dropCount = PlayerPrefs.GetInt("DropCount") + 1;
+            PlayerPrefs.SetInt("DropCount", dropCount);
         }
 
         // This overwrites the dropCount set just above, so after this block dropCount follows
@@ -826,6 +827,7 @@ public class PlayManager : MonoBehaviour
         else
         {
             dropCount = PlayerPrefs.GetInt("DropCountCity") + 1;
+            PlayerPrefs.SetInt("DropCountCity", dropCount);
         }
 
         // Each achievement key is written only inside the report callback, and only when signed
@@ -1877,10 +1879,10 @@ public class PlayManager : MonoBehaviour
             {
                 OnceInFiveSec = true;
                 Gold = PlayerPrefs.GetInt("MyMoney");
-                // Any speed over 100 charges a flat 100 and shows the fine against InCityLimit.
-                // The fine is charged only while neither limit flag is set. Both flags clear once
-                // speed drops to 100 or below, so each continuous spell over the limit costs once.
-                if (speed > 100)
+                // A speed over 100 up to 110 charges a flat 100 against InCityLimit, and over 110
+                // 500 against OutCityLimit. The fine is charged only while neither limit flag is set.
+                // Both flags clear once speed drops to 100 or below, so each spell costs once.
+                if (speed > 100 && speed <= 110)
                 {
                     if (!FinePanel.activeInHierarchy)
                     {

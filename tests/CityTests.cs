@@ -159,8 +159,8 @@ public class CityTests
     {
         Shell shell = Accepted(0, 0);
         PlayerPrefs.SetInt("MyMoney", 2000);
-        shell.Run("set Truck0 RCCCarControllerV2.speed 120");
-        Assert.Equal("120 Km/h", Play.Text("SpeedText"));
+        shell.Run("set Truck0 RCCCarControllerV2.speed 105");
+        Assert.Equal("105 Km/h", Play.Text("SpeedText"));
         shell.Run("run 5.5");
         Assert.Equal(1900, PlayerPrefs.GetInt("MyMoney"));
         Assert.True(Play.On("FinePanel"));
@@ -170,6 +170,12 @@ public class CityTests
         shell.Run("set Truck0 RCCCarControllerV2.speed 60");
         shell.Run("run 5.5");
         Assert.False(Play.On("FinePanel"));
+        shell.Run("set Truck0 RCCCarControllerV2.speed 120");
+        shell.Run("run 5.5");
+        Assert.Equal(1400, PlayerPrefs.GetInt("MyMoney"));
+        Assert.Equal("限速 = 80 KMPH\n总罚款 = 500 $", Play.Text("SpeedFineText"));
+        shell.Run("set Truck0 RCCCarControllerV2.speed 60");
+        shell.Run("run 5.5");
         PlayerPrefs.SetInt("MyMoney", 60);
         shell.Run("set Truck0 RCCCarControllerV2.speed 120");
         shell.Run("run 5.5");
@@ -259,13 +265,13 @@ public class CityTests
     }
 
     [Fact]
-    public void TimeBonusUsesTheLimitAndTimeTakenUpTo500()
+    public void TimeBonusIsTheShareOfTheLimitLeftAndNothingForAnOverrun()
     {
         Shell shell = Play.Load("PlayOne");
         NewGameManager.instance._currentCityNo = 2;
         NewGameManager.instance._currMissionIndex = 1;
         TImerScript timer = TImerScript.instance;
-        foreach (var (taken, bonus) in new[] { (120, 250f), (360, 250f), (0, 500f), (840, 500f) })
+        foreach (var (taken, bonus) in new[] { (120, 250f), (360, 0f), (0, 500f) })
         {
             timer.ConvertSecondsToMinutes(taken);
             Assert.Equal(bonus, NewUIManager.instance.CalculateTimeBonus());

@@ -43,14 +43,14 @@ public class OffroadTests
         Play.Park(shell, "DropObject(Clone)", "Truck0(Clone)");
         Assert.Equal(2000f, Off.TotalCash);
         Assert.Equal("500 X 2", Play.Text("CashText"));
-        Assert.Equal(500 + 1000 + 2000, PlayerPrefs.GetInt("MyMoney"));
+        Assert.Equal(500 + 2000, PlayerPrefs.GetInt("MyMoney"));
     }
 
     [Fact]
-    public void TimeBonusIsTheAbsoluteShareUpTo500()
+    public void TimeBonusIsTheShareLeftAndNothingForAnOverrun()
     {
         Level(0);
-        foreach (var (taken, bonus) in new[] { (90f, 250f), (270f, 250f), (0f, 500f), (540f, 500f) })
+        foreach (var (taken, bonus) in new[] { (90f, 250f), (270f, 0f), (0f, 500f) })
         {
             TImerScript.instance._thetimetaken = taken;
             Off.TimeBonusGet();
