@@ -5,6 +5,7 @@ public class SmoothRotation : MonoBehaviour
     public Transform point1;
     public Transform point2;
 	public float speed = 0.1f;
+	float t;
 
 	void Start () 
 	{
@@ -16,8 +17,9 @@ public class SmoothRotation : MonoBehaviour
 	{
         if (gameObject.activeInHierarchy)
         {
-            // t is deltaTime * speed, about 0.0017 at 60 fps, so the rotation stays near point1.
-            transform.rotation = Quaternion.Slerp(point1.rotation, point2.rotation, Time.deltaTime * speed);
+            // t grows by deltaTime * speed each frame, so at speed 0.1 it reaches point2 in 10 s.
+            t += Time.deltaTime * speed;
+            transform.rotation = Quaternion.Slerp(point1.rotation, point2.rotation, t);
         }
     }
 }

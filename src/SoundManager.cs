@@ -40,10 +40,10 @@ public class SoundManager : MonoBehaviour {
 
 	public void PlayMusic()
 	{
-		// This only flips playOnAwake; it neither starts nor stops the music already playing.
-		if (!BGMusic.playOnAwake)
-			BGMusic.playOnAwake = true;
+		// Starts the music when it is stopped and stops it when it plays.
+		if (!BGMusic.isPlaying)
+			BGMusic.Play();
 		else
-			BGMusic.playOnAwake = false;
+			BGMusic.Stop();
 	}
 }

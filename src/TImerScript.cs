@@ -90,7 +90,7 @@ public class TImerScript : MonoBehaviour
         }
 
 		// Zero-pads each part below ten, e.g. 3 minutes and 7 seconds shows "03 : 07".
-		if (minutes < 10 && seconds > 9) {
+		if (minutes < 10 && seconds >= 9.5f) {
 			timerText.text = "0" + minutes.ToString () + " : " + seconds.ToString ("f0");
 		}
 		else  if (minutes > 9 && seconds < 10) {

@@ -63,7 +63,8 @@ public class TargetFrameRate : MonoBehaviour
     }
     void Update()
     {
-        // At timeScale 1 and deltaTime 0.02 this adds 50.
+        // At timeScale 1 and deltaTime 0.02 this adds 50. A paused frame (deltaTime 0) is skipped.
+        if (Time.deltaTime == 0) return;
         accum += Time.timeScale / Time.deltaTime;
         ++frames;
     }

@@ -185,9 +185,8 @@ public class UIAnimation : MonoBehaviour
         // While the exit panel is up, Escape is ignored here. That keeps a held key from stacking
         // ad calls or menus.
         if (!PlayManager.instance.ExitPanel.activeInHierarchy){
-            // GetKey is true on every frame the key is held, so this block repeats each frame
-            // until the exit panel becomes active.
-            if (Input.GetKey(KeyCode.Escape)){
+            // GetKeyDown is true only on the frame the key goes down, so a held key acts once.
+            if (Input.GetKeyDown(KeyCode.Escape)){
                 if (SceneManager.GetActiveScene().name == "PlayTwo" && 
                     !PlayManager.instance.SettingPanel.activeInHierarchy){
 
@@ -446,7 +445,7 @@ public class UIAnimation : MonoBehaviour
     public void InfoActive()
     {
         if (!PlayManager.instance.InfoPanel.activeInHierarchy){
-            PlayManager.instance.InfoPanel.SetActive(false);
+            PlayManager.instance.InfoPanel.SetActive(true);
         }
         InfoPanel.DOPlayForward();
         if (InfoPanel.hasOnComplete){
@@ -458,8 +457,7 @@ public class UIAnimation : MonoBehaviour
 
     /// <summary>
     /// Opens settings as a pause. In PlayOne it shows the pause panel and hides the minimap.
-    /// OnCompletePause at the end toggles the time scale, so the result depends on its value
-    /// beforehand.
+    /// It ends with the time scale at 0, whatever it was beforehand.
     /// </summary>
     public void GarageToSettings(){
         DoReset();
@@ -506,7 +504,7 @@ public class UIAnimation : MonoBehaviour
         // screenNum values used here are 0 home, 2 settings or pause, 3 city map, 4 job page and 5
         // job complete.
         screenNum = 2;
-        OnCompletePause();
+        Time.timeScale = 0;
     }
     /// <summary>
     /// Always restores time scale 1, whatever the state before settings opened.
@@ -1003,7 +1001,7 @@ public class UIAnimation : MonoBehaviour
             }
             SwitchOverSteps(0);
 
-        }else if (FallNum == 1){
+        }else if (FallNum == 1 && Active){
             SwitchOverSteps(1);
         }
         
@@ -1105,7 +1103,7 @@ public class UIAnimation : MonoBehaviour
             
             SwitchOverSteps(0);
         }
-        else if (HealthNum == 1)
+        else if (HealthNum == 1 && Active)
         {
             SwitchOverSteps(1);
         }
@@ -1166,7 +1164,7 @@ public class UIAnimation : MonoBehaviour
             }
             SwitchOverSteps(0);
         }
-        else if (TimeNum == 1)
+        else if (TimeNum == 1 && Active)
         {
             SwitchOverSteps(1);
         }
@@ -1227,7 +1225,7 @@ public class UIAnimation : MonoBehaviour
                 KillNum = 1;
             }
             SwitchOverSteps(0);
-        }else if (KillNum == 1){
+        }else if (KillNum == 1 && Active){
             SwitchOverSteps(1);
         }
 

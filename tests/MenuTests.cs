@@ -16,6 +16,8 @@ public class MenuTests
         shell.Run("send UIAnimation GarageToSettings");
         Assert.True(Play.On("SettingPanel"));
         Assert.Equal(0f, Time.timeScale);
+        shell.Run("send UIAnimation GarageToSettings");
+        Assert.Equal(0f, Time.timeScale);
         shell.Run("send UIAnimation SettingsToGarage");
         Assert.Equal(1f, Time.timeScale);
         Assert.True(Play.On("HomeGarage"));
@@ -66,6 +68,10 @@ public class MenuTests
         shell.Run("run 0.6");
         Assert.Equal(0.25f, Play.Obj("Truck0Horn").GetComponent<AudioSource>().volume);
         Assert.Equal(0.75f, Play.Obj("Truck0Music").GetComponent<AudioSource>().volume);
+        shell.Run("send Truck0 PlayMusic");
+        Assert.True(Play.Obj("Truck0Music").GetComponent<AudioSource>().isPlaying);
+        shell.Run("send Truck0 PlayMusic");
+        Assert.False(Play.Obj("Truck0Music").GetComponent<AudioSource>().isPlaying);
     }
 
     [Fact]
@@ -84,8 +90,8 @@ public class MenuTests
     {
         Shell shell = Play.Load("garage");
         int logged = Host.Log.Count;
-        shell.Run("key Escape");
-        Assert.Contains("Android com.bratelio.ozkcmn.MainActivity.ShowAd(exit)", Host.Log.Skip(logged));
+        for (int frame = 0; frame < 3; frame++) shell.Run("key Escape");
+        Assert.Single(Host.Log.Skip(logged), l => l == "Android com.bratelio.ozkcmn.MainActivity.ShowAd(exit)");
         shell.Run("send UIAnimation ExitOnButton");
         Assert.True(Play.On("ExitPanel"));
         RandomSelect exit = Play.Obj("ExitPanel").GetComponent<RandomSelect>();

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -91,10 +92,14 @@ public class OffroadTests
         Assert.Equal(0f, Time.timeScale);
         Assert.True(Play.On("Step1"));
         Assert.False(Play.On("FallPanelButton2"));
-        shell.Run("send UIAnimation FallPageOpen false");
+        int logged = Host.Log.Count;
+        shell.Run("send UIAnimation adReviveCall s_ad_fall,1");
         Assert.False(Play.On("FallPanel"));
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(new Vector3(1000, 0, 50).ToString(), Play.Obj("Truck0(Clone)").transform.position.ToString());
+        Assert.True(Play.On("Step1"));
+        Assert.DoesNotContain(Host.Log.Skip(logged), l => l.EndsWith("ShowPageAd(show_fail)"));
+        shell.Run("send UIAnimation FallPageOpen true");
         Assert.True(Play.On("Step2"));
         Assert.False(Play.On("Step1"));
 
@@ -104,6 +109,8 @@ public class OffroadTests
         Assert.True(Play.On("WorkerPanelButton2"));
         Assert.True(Play.On("Step1"));
         shell.Run("send UIAnimation WorkerPageOpen false");
+        Assert.True(Play.On("Step1"));
+        shell.Run("send UIAnimation WorkerPageOpen true");
         Assert.True(Play.On("Step2"));
     }
 

@@ -6,13 +6,15 @@ public class StartTests
     [Fact]
     public void MainMenuOpensWithTheStartingGold()
     {
-        Play.Load("garage");
+        Shell shell = Play.Load("garage");
         Assert.Equal("500", Play.Text("GoldText"));
         Assert.Equal(500, PlayerPrefs.GetInt("MyMoney"));
         Assert.StartsWith("Version V", Play.Text("VersionText"));
         Assert.Equal("设置", Play.Text("SettingPanelText0"));
         Assert.True(Play.On("HomeGarage"));
         Assert.False(Play.Obj("HomePage0").GetComponent<DG.Tweening.DOTweenAnimation>().isBackwards);
+        shell.Run("send UIAnimation InfoActive");
+        Assert.True(Play.On("InfoPanel"));
     }
 
     [Fact]

@@ -139,7 +139,8 @@ public class WorldTests
         Assert.InRange(orbit.x, 3.45f, 3.55f);
         Vector3 toCamera = Play.Obj("MainCamera").transform.position - Play.Obj("Billboard").transform.position;
         Assert.Equal(Quaternion.LookRotation(toCamera).ToString(), Play.Obj("Billboard").transform.rotation.ToString());
-        Assert.InRange(Play.Obj("Windmill").transform.rotation.y, 0.0012f, 0.0014f);
+        shell.Run("run 10");
+        Assert.Equal(Play.Obj("WindmillTo").transform.rotation.ToString(), Play.Obj("Windmill").transform.rotation.ToString());
         shell.Run("set FrustumSkew ObliqueFrustum.HorizOblique 0.3");
         Assert.Equal(0.3f, Camera.main.projectionMatrix[0, 2]);
         shell.Run("send MiniMapManager SetCameraChild");

@@ -45,8 +45,8 @@ namespace UnityEngine
 
     public static class Input
     {
-        /// <summary>True for the keys the host holds this frame.</summary>
-        public static bool GetKey(KeyCode key) { return Host.held.Contains(key); }
+        /// <summary>True for a key the host holds this frame and did not hold the frame before.</summary>
+        public static bool GetKeyDown(KeyCode key) { return Host.held.Contains(key) && !Host.heldBefore.Contains(key); }
     }
 
     /// <summary>The Android activity is not here: each call is printed.</summary>
@@ -119,9 +119,9 @@ namespace UnityEngine
     {
         public float volume = 1f;
         public AudioClip clip;
-        public bool playOnAwake = true;
         public bool isPlaying;
         public void Play() { isPlaying = true; }
+        public void Stop() { isPlaying = false; }
     }
 
     public static class AudioListener

@@ -69,7 +69,7 @@ namespace UnityEngine
         internal static readonly List<Pending> invokes = new List<Pending>();
         internal static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
         internal static readonly List<AsyncOperation> loads = new List<AsyncOperation>();
-        internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
+        internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), heldBefore = new HashSet<KeyCode>();
         static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
         internal static readonly List<string> sceneNames = new List<string>();
         internal static string activeScene = "", nextScene;
@@ -183,6 +183,8 @@ namespace UnityEngine
                 }
             foreach (MonoBehaviour m in Running())
                 if (m.started && m.isActiveAndEnabled) Call(m, "LateUpdate");
+            heldBefore.Clear();
+            heldBefore.UnionWith(held);
             held.Clear();
             foreach (var d in destroyQueue.ToArray())
                 if (d.Value <= Time.time)
