@@ -12,6 +12,7 @@ public static class Play
     public static Shell Load(string scene)
     {
         PlayerPrefs.DeleteAll();
+        Host.Log.Clear();
         Time.timeScale = 1f;
         SpleshPrompt.startup = false;
         PlayManager.ifAdShow = false;
