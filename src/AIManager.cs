@@ -23,11 +23,8 @@ public class AIManager : MonoBehaviour
     void GetDistance()
     {
         Transform player = PlayManager.instance.playerIns.transform;
-        Transform ai = transform;
 
-        float thisdis = Vector3.Distance(player.position, ai.position);
-
-        ThisDistance = thisdis;
+        ThisDistance = Vector3.Distance(player.position, transform.position);
 
         // At exactly LimitDistance the car stays active.
         if (ThisDistance <= LimitDistance)

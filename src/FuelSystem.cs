@@ -213,8 +213,8 @@ public class FuelSystem : MonoBehaviour
         FuelFillEmpty.GetComponentsInChildren<Button>(true)[2].onClick.RemoveAllListeners();
         FuelFillEmpty.GetComponentsInChildren<Button>(true)[2].onClick.AddListener(() =>
         {
-            AndroidJavaClass activityClass1 = new AndroidJavaClass("com.example.trucks.MainActivity");
-            activityClass1.CallStatic("ShowAd", "s_ad_fuel");
+            AndroidJavaClass activityClass = new AndroidJavaClass("com.example.trucks.MainActivity");
+            activityClass.CallStatic("ShowAd", "s_ad_fuel");
         });
 
         // The third button is shown only when an ad may be shown.

@@ -74,11 +74,11 @@ public class LoadUnloadClass : MonoBehaviour
     /// </summary>
     IEnumerator LoadEnterAI()
 	{
-        foreach (GameObject TestObject_now in LoadList)
+        foreach (GameObject item in LoadList)
         {
             yield return new WaitForSeconds(SpawnTime);
             // Copies go to the scene root at the source's pose and keep the source's active state.
-            GameObject TestObject_Instance = Instantiate(TestObject_now, TestObject_now.transform.position, TestObject_now.transform.rotation);
+            Instantiate(item, item.transform.position, item.transform.rotation);
         }
         yield return new WaitForSeconds(SpawnTime);
         StopCoroutine("LoadEnterAI");

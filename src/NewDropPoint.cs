@@ -26,7 +26,7 @@ public class NewDropPoint : MonoBehaviour
 		public Text _distancetakentext;
 		public int _xpthisMission;
 		private float timeBonus;
-		private float trafficPenalty, goodsDamagePenalty, jbMnbonus, dstBonus;
+		private float trafficPenalty, goodsDamagePenalty, jobMoneyBonus, distanceBonus;
 		private string timeTakenString;
 		private float timeTakenSeconds;
 
@@ -44,8 +44,8 @@ public class NewDropPoint : MonoBehaviour
 				timeBonus = _uimng.CalculateTimeBonus();//获取时间奖励
 				trafficPenalty = _uimng.trafficViolationPenalty();//获取交通违规罚款
 				goodsDamagePenalty = _uimng.GoodsDamageCharges();//获取货物损害罚金
-				jbMnbonus = _uimng.JobMoneyBonus();//获取工作的钱
-				dstBonus = _uimng.TDistanceBonus();//获取路程奖励
+				jobMoneyBonus = _uimng.JobMoneyBonus();//获取工作的钱
+				distanceBonus = _uimng.TDistanceBonus();//获取路程奖励
 				_tmInst.startCounter = false;
 
 				float time = _tmInst._thetimetaken;
@@ -94,8 +94,8 @@ public class NewDropPoint : MonoBehaviour
 				timeBonus = _uimng.CalculateTimeBonus();//获取时间奖励
 				trafficPenalty = _uimng.trafficViolationPenalty();//获取交通违规罚款
 				goodsDamagePenalty = _uimng.GoodsDamageCharges();//获取货物损害罚金
-				jbMnbonus = _uimng.JobMoneyBonus();//获取工作的钱
-				dstBonus = _uimng.TDistanceBonus();//获取路程奖励
+				jobMoneyBonus = _uimng.JobMoneyBonus();//获取工作的钱
+				distanceBonus = _uimng.TDistanceBonus();//获取路程奖励
 				EarnedXpPoints();//获取经验值
 				XpPointsAndLevelUp();//根据经验值升级
 				_exPointsTextRty.text = PlayerPrefs.GetInt ("xpPoints").ToString();//总经验值显示
@@ -106,7 +106,7 @@ public class NewDropPoint : MonoBehaviour
 				_toytymBonus._startCounter = true;
 				yield return new WaitForSeconds (0.32f);
 
-				_dstb._earnedRewards = dstBonus;//路程奖励显示并数数
+				_dstb._earnedRewards = distanceBonus;//路程奖励显示并数数
 				_dstb._startCounter = true;
 				yield return new WaitForSeconds (0.32f);
 
@@ -114,7 +114,7 @@ public class NewDropPoint : MonoBehaviour
 				_experInts._startCounter = true;
 				yield return new WaitForSeconds (1.15f);
 
-				_jbInst._earnedRewards = jbMnbonus;//工作的钱显示并数数
+				_jbInst._earnedRewards = jobMoneyBonus;//工作的钱显示并数数
 				_jbInst._startCounter = true;
 				yield return new WaitForSeconds (0.32f);
 
@@ -164,8 +164,7 @@ public class NewDropPoint : MonoBehaviour
 		}
 		public float ReducedXpPoints(float _earnedXP)
 		{
-			float min = PlayManager.instance.xp;
-			return _earnedXP * min;
+			return _earnedXP * PlayManager.instance.xp;
 		}
 
 		public void UnlockNextMission()

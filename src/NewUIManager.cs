@@ -84,13 +84,13 @@ public class NewUIManager : MonoBehaviour
 
     public void StartEngine()
     {
-        RCCCarControllerV2 conrrscript = FindObjectOfType<RCCCarControllerV2>();
+        RCCCarControllerV2 carController = FindObjectOfType<RCCCarControllerV2>();
 
-        // This needs a car controller in the scene; without one, conrrscript is null and the line
+        // This needs a car controller in the scene; without one, carController is null and the line
         // throws.
-        _currTruck = conrrscript.gameObject;
+        _currTruck = carController.gameObject;
 
-        conrrscript.engineRunning = true;
+        carController.engineRunning = true;
     }
 
     // Show level slection Prompt in Home SCreen
@@ -105,18 +105,18 @@ public class NewUIManager : MonoBehaviour
             startIcon.transform.GetChild(0).gameObject.SetActive(false);   //set the child of loaction pin icon off
         }
 
-        int _lvlindx = 0;
+        int _missionIndex = 0;
         // Children 4 to 8 of the prompt are the five mission buttons, filled from missions 0 to 4
         // of the current city. A city with fewer than five missions throws out of range.
         for (int i = 4; i <= 8; i++)
         {
-            _lvlSelectPropmt.transform.GetChild(i).transform.GetChild(0).transform.GetChild(0).transform.gameObject.GetComponent<Text>().text = _gmInstance._gmMissionsLevels[_gmInstance._currentCityNo]._missions[_lvlindx]._shipMentTitle;
-            _lvlSelectPropmt.transform.GetChild(i).transform.GetChild(0).transform.GetChild(0).transform.GetChild(0).gameObject.GetComponent<Text>().text = _gmInstance._gmMissionsLevels[_gmInstance._currentCityNo]._missions[_lvlindx]._cashPoints.ToString();
-            _lvlSelectPropmt.transform.GetChild(i).GetComponent<MissionButtonScript>().missionkey = _gmInstance._gmMissionsLevels[_gmInstance._currentCityNo]._missions[_lvlindx]._keyIndex;
+            _lvlSelectPropmt.transform.GetChild(i).transform.GetChild(0).transform.GetChild(0).transform.gameObject.GetComponent<Text>().text = _gmInstance._gmMissionsLevels[_gmInstance._currentCityNo]._missions[_missionIndex]._shipMentTitle;
+            _lvlSelectPropmt.transform.GetChild(i).transform.GetChild(0).transform.GetChild(0).transform.GetChild(0).gameObject.GetComponent<Text>().text = _gmInstance._gmMissionsLevels[_gmInstance._currentCityNo]._missions[_missionIndex]._cashPoints.ToString();
+            _lvlSelectPropmt.transform.GetChild(i).GetComponent<MissionButtonScript>().missionkey = _gmInstance._gmMissionsLevels[_gmInstance._currentCityNo]._missions[_missionIndex]._keyIndex;
             // The key must be set before LockUnlockMission, which reads it.
             _lvlSelectPropmt.transform.GetChild(i).GetComponent<MissionButtonScript>().LockUnlockMission();
 
-            _lvlindx++;
+            _missionIndex++;
         }
 
     }
@@ -140,23 +140,23 @@ public class NewUIManager : MonoBehaviour
         // The limit is read from the current city's job.
         float _timeLimit = _gmInstance._gmMissionsLevels[_gmInstance._currentCityNo]._missions[_gmInstance._currMissionIndex]._timers;
 
-        TImerScript tymeu = TImerScript.instance;
-        float _timeTaken = (tymeu.minutes * 60) + (tymeu.seconds);
+        TImerScript timer = TImerScript.instance;
+        float _timeTaken = (timer.minutes * 60) + timer.seconds;
 
 
         // Example: a limit of 300 s and 240 s taken gives 60, then 60 * 500 / 300 = 100. An overrun
         // pays 0. The result is capped at 500, and a zero limit divides by zero.
-        float timeBonuss = Mathf.RoundToInt(_timeLimit - _timeTaken);
+        float timeBonus = Mathf.RoundToInt(_timeLimit - _timeTaken);
 
-        timeBonuss = timeBonuss * 500f / (_timeLimit);
-        timeBonuss = Mathf.Max(timeBonuss, 0);
+        timeBonus = timeBonus * 500f / _timeLimit;
+        timeBonus = Mathf.Max(timeBonus, 0);
 
-        if (timeBonuss > 500)
+        if (timeBonus > 500)
         {
-            timeBonuss = 500;
+            timeBonus = 500;
         }
 
-        return timeBonuss;
+        return timeBonus;
 
     }
 
@@ -164,21 +164,21 @@ public class NewUIManager : MonoBehaviour
     // METHOD TO Calculate the Traffic voilations
     public float trafficViolationPenalty()
     {
-        float censure;
+        float penalty;
         // Each traffic ticket costs a flat 250.
-        censure = _gmInstance._trafficTickets * 250f;
+        penalty = _gmInstance._trafficTickets * 250f;
 
-        return censure;
+        return penalty;
     }
 
 
     // METHOD to Calculate Good Damage Charges
     public float GoodsDamageCharges()
     {
-        float dmgeGoods = PlayManager.instance.GoodsDamage;
+        float goodsDamage = PlayManager.instance.GoodsDamage;
         float totCash = _gmInstance._gmMissionsLevels[_gmInstance._currentCityNo]._missions[_gmInstance._currMissionIndex]._cashPoints;
         // GoodsDamage scales the job cash. Example: 0.2 on a 1000 job charges 200.
-        float charges = totCash * dmgeGoods;
+        float charges = totCash * goodsDamage;
 
 
         if (charges == 0)
@@ -191,12 +191,12 @@ public class NewUIManager : MonoBehaviour
             }
             else
             {
-                int tempnum = PlayerPrefs.GetInt("SecuredDrop");
-                tempnum++;
-                PlayerPrefs.SetInt("SecuredDrop", tempnum);
+                int securedDrops = PlayerPrefs.GetInt("SecuredDrop");
+                securedDrops++;
+                PlayerPrefs.SetInt("SecuredDrop", securedDrops);
                 // The check uses == 3, so the report is tried only once, when the counter passes
                 // through 3. If the user is not signed in then, it is never retried.
-                if (tempnum == 3)
+                if (securedDrops == 3)
                 {
                     if (!PlayerPrefs.HasKey("Secured") || PlayerPrefs.GetInt("Secured") == 0)
                     {
@@ -292,14 +292,14 @@ public class NewUIManager : MonoBehaviour
 
     public void EnableSteeringControls()
     {
-        RCCCarControllerV2 carconScriptu = FindObjectOfType<RCCCarControllerV2>();
-        carconScriptu.steeringWheelControl = true;
+        RCCCarControllerV2 carController = FindObjectOfType<RCCCarControllerV2>();
+        carController.steeringWheelControl = true;
     }
 
     public void DisableSteeringCOntrols()
     {
-        RCCCarControllerV2 carconScriptu = FindObjectOfType<RCCCarControllerV2>();
-        carconScriptu.steeringWheelControl = false;
+        RCCCarControllerV2 carController = FindObjectOfType<RCCCarControllerV2>();
+        carController.steeringWheelControl = false;
     }
 
     public void SteeringOrButtons()
@@ -319,8 +319,8 @@ public class NewUIManager : MonoBehaviour
     // Level Complete FUNCTIONS
     public void ContinueLevelCOmplete()
     {
-        GameObject earliertruck = GameObject.FindGameObjectWithTag("loadedTruck");
-        Transform temp_3 = earliertruck.transform;
+        GameObject earlierTruck = GameObject.FindGameObjectWithTag("loadedTruck");
+        Transform temp_3 = earlierTruck.transform;
 
         // All reward counters are zeroed before the next job so the next result panel starts from
         // nothing.
@@ -339,16 +339,16 @@ public class NewUIManager : MonoBehaviour
 
         // DestroyImmediate removes the old truck now, so the tag lookup below cannot find it again
         // in the same frame.
-        DestroyImmediate(earliertruck);
+        DestroyImmediate(earlierTruck);
 
         // The camera follows the grandparent of the tagged truck, which is taken to be the root of
         // the rig.
-        GameObject carssPArebt = GameObject.FindGameObjectWithTag("mainTruck").transform.parent.transform.parent.gameObject;
+        GameObject truckRoot = GameObject.FindGameObjectWithTag("mainTruck").transform.parent.transform.parent.gameObject;
 
         _currentMissionTriggerPoint.SetActive(true);
 
-        RCCCarCamera camr = FindObjectOfType<RCCCarCamera>();
-        camr.playerCar = carssPArebt.transform;
+        RCCCarCamera carCamera = FindObjectOfType<RCCCarCamera>();
+        carCamera.playerCar = truckRoot.transform;
 
         StartCoroutine(ContinueButtonLevelCOmpleteRoutine());
 
@@ -386,8 +386,6 @@ public class NewUIManager : MonoBehaviour
     // Truck Selext Home Screem
     public void HomeScreen()
     {
-        int setttru = PlayerPrefs.GetInt("crTruck");
-
     }
 
 
@@ -406,13 +404,11 @@ public class NewUIManager : MonoBehaviour
         yield return new WaitForSeconds(0.12f);
         // The 0.12 s wait lets the loading panel draw before the home-screen truck is destroyed.
         DestroyImmediate(_homscrTruck);
-        int xm_1 = PlayerPrefs.GetInt("crTruck");
+        RCCCarCamera carCamera = FindObjectOfType<RCCCarCamera>();
 
-        RCCCarCamera camr = FindObjectOfType<RCCCarCamera>();
+        GameObject truckRoot = GameObject.FindGameObjectWithTag("mainTruck").transform.parent.transform.parent.gameObject;
 
-        GameObject temp_4 = GameObject.FindGameObjectWithTag("mainTruck").transform.parent.transform.parent.gameObject;
-
-        camr.playerCar = temp_4.transform;
+        carCamera.playerCar = truckRoot.transform;
 
         _loadingPannel.SetActive(false);
         yield return new WaitForSeconds(0.18f);

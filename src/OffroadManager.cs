@@ -1,4 +1,3 @@
-using System.Runtime.Versioning;
 using UnityEngine.SceneManagement;
 using UnityEngine;
 using UnityEngine.UI;
@@ -252,8 +251,7 @@ public class OffroadManager : MonoBehaviour
         TimeBonusGet();
         HealthBonusGet();
         UIAnimation.instance.CompletePageOpen(true);
-        int NewLevel = CurrentLevel + 1; ;
-        PlayerPrefs.SetInt("UnlockNum",NewLevel);
+        PlayerPrefs.SetInt("UnlockNum", CurrentLevel + 1);
         TotalCash = LDetail[CurrentLevel].Cash + TimeBonus + HealthBonus;
         PlayManager.instance.Gold = PlayerPrefs.GetInt("MyMoney");
         PlayManager.instance.Gold += (int) TotalCash;
@@ -275,16 +273,16 @@ public class OffroadManager : MonoBehaviour
         }
 
 
-        Text[] TextTrans = CompletePanel.GetComponentsInChildren<Text>();
-        TextTrans[0].text = ("完成任务");
-        TextTrans[2].text = ("花费时间");
-        TextTrans[3].text = ("驾驶距离");
-        TextTrans[6].text = ("赚取");
-        TextTrans[8].text = ("时间奖励");
-        TextTrans[10].text = ("总收入");
-        TextTrans[11].text = ("主界面");
-        TextTrans[12].text = ("下一关");
-        TextTrans[13].text = ("");
+        Text[] texts = CompletePanel.GetComponentsInChildren<Text>();
+        texts[0].text = "完成任务";
+        texts[2].text = "花费时间";
+        texts[3].text = "驾驶距离";
+        texts[6].text = "赚取";
+        texts[8].text = "时间奖励";
+        texts[10].text = "总收入";
+        texts[11].text = "主界面";
+        texts[12].text = "下一关";
+        texts[13].text = "";
         
         CompletePanel.GetComponentsInChildren<Button>()[0].gameObject.SetActive(false);
 
@@ -308,13 +306,13 @@ public class OffroadManager : MonoBehaviour
 
     public void TimeBonusGet()
     {
-        float Myresult = LDetail[CurrentLevel].Timer;
+        float timeLimit = LDetail[CurrentLevel].Timer;
 
-        float Mychek = TImerScript.instance._thetimetaken;
+        float timeTaken = TImerScript.instance._thetimetaken;
 
-        float result = Mathf.RoundToInt(Myresult - Mychek);
+        float result = Mathf.RoundToInt(timeLimit - timeTaken);
 
-        result = (result * 500) / Myresult;
+        result = (result * 500) / timeLimit;
 
         TimeBonus = Mathf.Max(result, 0);
 

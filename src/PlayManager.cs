@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using UnityEngine.Purchasing;
 using GooglePlayGames;
 using GooglePlayGames.BasicApi;
 using DG.Tweening;
@@ -520,8 +519,8 @@ public class PlayManager : MonoBehaviour
 
         if (PlayerPrefs.HasKey("ControlsSet"))
         {
-            int Cont = PlayerPrefs.GetInt("ControlsSet");
-            if (Cont == 1)
+            int controlsSet = PlayerPrefs.GetInt("ControlsSet");
+            if (controlsSet == 1)
             {
                 SteerOn.SetActive(true); TouchOn.SetActive(false); AccelerometerOn.SetActive(false);
                 SteerText.color = ControlColor;
@@ -532,7 +531,7 @@ public class PlayManager : MonoBehaviour
                     SteeringGet = true;
                 }
             }
-            else if (Cont == 2)
+            else if (controlsSet == 2)
             {
                 SteerOn.SetActive(false); TouchOn.SetActive(true); AccelerometerOn.SetActive(false);
                 TouchText.color = ControlColor;
@@ -543,7 +542,7 @@ public class PlayManager : MonoBehaviour
                     SteeringGet = false;
                 }
             }
-            else if (Cont == 3)
+            else if (controlsSet == 3)
             {
                 SteerOn.SetActive(false); TouchOn.SetActive(false); AccelerometerOn.SetActive(true);
                 AccelerometerText.color = ControlColor;
@@ -589,20 +588,20 @@ public class PlayManager : MonoBehaviour
         {
             if (playerIns.GetComponent<SoundManager>().Horn)
             {
-                playerIns.GetComponent<SoundManager>().Horn.volume = EffectSlider.GetComponent<Slider>().value;
+                playerIns.GetComponent<SoundManager>().Horn.volume = EffectSlider.value;
             }
             if (playerIns.GetComponent<SoundManager>().BGMusic)
             {
-                playerIns.GetComponent<SoundManager>().BGMusic.volume = MusicSlider.GetComponent<Slider>().value;
+                playerIns.GetComponent<SoundManager>().BGMusic.volume = MusicSlider.value;
             }
         }
         else
         {
             if (FindObjectOfType<SoundManager>().Horn)
             {
-                FindObjectOfType<SoundManager>().Horn.volume = EffectSlider.GetComponent<Slider>().value;
+                FindObjectOfType<SoundManager>().Horn.volume = EffectSlider.value;
             }
-            FindObjectOfType<SoundManager>().BGMusic.volume = MusicSlider.GetComponent<Slider>().value;
+            FindObjectOfType<SoundManager>().BGMusic.volume = MusicSlider.value;
         }
     }
 
@@ -644,16 +643,6 @@ public class PlayManager : MonoBehaviour
                 PlayerImage.sprite = PlayerGuestImage;
             }
 
-            texture = null;
-            www = null;
-            texture = null;
-            www = null;
-            texture = null;
-            www = null;
-            texture = null;
-            www = null;
-            texture = null;
-            www = null;
             texture = null;
             www = null;
         }
@@ -708,7 +697,7 @@ public class PlayManager : MonoBehaviour
         }
         if (UseLoadProgress)
         {
-            LoadButton3(1);
+            LoadSceneByNumber(1);
         }
         else
         {
@@ -744,7 +733,7 @@ public class PlayManager : MonoBehaviour
         }
         if (UseLoadProgress)
         {
-            LoadButton3(2);
+            LoadSceneByNumber(2);
         }
         else
         {
@@ -764,7 +753,7 @@ public class PlayManager : MonoBehaviour
         LoadingScreen.SetActive(true);
         if (UseLoadProgress)
         {
-            LoadButton3(3);
+            LoadSceneByNumber(3);
         }
         else
         {
@@ -940,7 +929,7 @@ public class PlayManager : MonoBehaviour
 
         if (UseLoadProgress)
         {
-            LoadButton3(0);
+            LoadSceneByNumber(0);
         }
         else
         {
@@ -994,9 +983,9 @@ public class PlayManager : MonoBehaviour
         UIAnimation.instance.FadeSettingPanel.gameObject.SetActive(false);
         UIAnimation.instance.FadeSettingPanel.DOPlayBackwards();
 
-        foreach (DOTweenAnimation AT in UIAnimation.instance.ExitMenu)
+        foreach (DOTweenAnimation anim in UIAnimation.instance.ExitMenu)
         {
-            AT.DOPlayBackwards();
+            anim.DOPlayBackwards();
         }
 
         if (SceneManager.GetActiveScene().name == "PlayOne")
@@ -1172,21 +1161,21 @@ public class PlayManager : MonoBehaviour
         {
             for (int i = 0; i < TruckPrice.Length; i++)
             {
-                string S = string.Empty;
-                if (i == 0) S = "Truck4";
-                else if (i == 1) S = "Truck3";
-                else if (i == 2) S = "Truck0";
-                else if (i == 3) S = "Truck1";
-                else if (i == 4) S = "Truck2";
-                else if (i == 5) S = "Truck5";
-                else if (i == 6) S = "Truck6";
-                if (!PlayerPrefs.HasKey(S))
+                string key = string.Empty;
+                if (i == 0) key = "Truck4";
+                else if (i == 1) key = "Truck3";
+                else if (i == 2) key = "Truck0";
+                else if (i == 3) key = "Truck1";
+                else if (i == 4) key = "Truck2";
+                else if (i == 5) key = "Truck5";
+                else if (i == 6) key = "Truck6";
+                if (!PlayerPrefs.HasKey(key))
                 {
-                    PlayerPrefs.SetInt(S, TruckPrice[i]);
+                    PlayerPrefs.SetInt(key, TruckPrice[i]);
                 }
                 else
                 {
-                    PlayerPrefs.SetInt(S, TruckPrice[i]);
+                    PlayerPrefs.SetInt(key, TruckPrice[i]);
                 }
             }
         }
@@ -1194,21 +1183,21 @@ public class PlayManager : MonoBehaviour
         {
             for (int i = 0; i < TruckPrice.Length; i++)
             {
-                string S = string.Empty;
-                if (i == 0) S = "Truck4";
-                else if (i == 1) S = "Truck3";
-                else if (i == 2) S = "Truck0";
-                else if (i == 3) S = "Truck1";
-                else if (i == 4) S = "Truck2";
-                else if (i == 5) S = "Truck5";
-                else if (i == 6) S = "Truck6";
-                if (!PlayerPrefs.HasKey(S))
+                string key = string.Empty;
+                if (i == 0) key = "Truck4";
+                else if (i == 1) key = "Truck3";
+                else if (i == 2) key = "Truck0";
+                else if (i == 3) key = "Truck1";
+                else if (i == 4) key = "Truck2";
+                else if (i == 5) key = "Truck5";
+                else if (i == 6) key = "Truck6";
+                if (!PlayerPrefs.HasKey(key))
                 {
-                    PlayerPrefs.SetInt(S, TruckPrice[i]);
+                    PlayerPrefs.SetInt(key, TruckPrice[i]);
                 }
                 else
                 {
-                    TruckPrice[i] = PlayerPrefs.GetInt(S);
+                    TruckPrice[i] = PlayerPrefs.GetInt(key);
                 }
             }
 
@@ -1752,9 +1741,9 @@ public class PlayManager : MonoBehaviour
             case 23:
                 Time.timeScale = 1f;
                 // Sets the timer to a quarter of the mission's _timers value: 20 gives 5 minutes.
-                float halfTimerFill = NewGameManager.instance._gmMissionsLevels[NewGameManager.instance._currentCityNo]._missions[NewGameManager.instance._currMissionIndex]._timers;
-                halfTimerFill = halfTimerFill / 4;
-                TImerScript.instance.minutes = halfTimerFill;
+                float quarterTimer = NewGameManager.instance._gmMissionsLevels[NewGameManager.instance._currentCityNo]._missions[NewGameManager.instance._currMissionIndex]._timers;
+                quarterTimer = quarterTimer / 4;
+                TImerScript.instance.minutes = quarterTimer;
                 if (MissionActive)
                 {
                     QualityPanel.SetActive(true);
@@ -1769,11 +1758,11 @@ public class PlayManager : MonoBehaviour
                 MiniMap.SetActive(true);
                 break;
             case 24:
-                Text[] T = CityMapPanel.GetComponentsInChildren<Text>();
-                T[0].text = "里加,拉脱维亚";
-                T[1].text = "布达佩斯,匈牙利";
-                T[2].text = "明斯特,德国";
-                T[3].text = "里斯本,葡萄牙";
+                Text[] texts = CityMapPanel.GetComponentsInChildren<Text>();
+                texts[0].text = "里加,拉脱维亚";
+                texts[1].text = "布达佩斯,匈牙利";
+                texts[2].text = "明斯特,德国";
+                texts[3].text = "里斯本,葡萄牙";
 
                 CityMapPanel.SetActive(true);
                 break;
@@ -1815,18 +1804,18 @@ public class PlayManager : MonoBehaviour
     {
         if (MissionActive)
         {
-            Transform TL = playerIns.transform;
-            Transform DP = NewGameManager.instance._gmMissionsLevels[NewGameManager.instance._currentCityNo]._missions[NewGameManager.instance._currMissionIndex]._dropPoint;
-            float Distace = Vector3.Distance(TL.position, DP.position);
-            NewDistace = Distace;
-            if (Distace >= 250)
+            Transform truck = playerIns.transform;
+            Transform dropPoint = NewGameManager.instance._gmMissionsLevels[NewGameManager.instance._currentCityNo]._missions[NewGameManager.instance._currMissionIndex]._dropPoint;
+            float distance = Vector3.Distance(truck.position, dropPoint.position);
+            NewDistace = distance;
+            if (distance >= 250)
             {
-                NewDistace = (int)Distace / 250f;
+                NewDistace = (int)distance / 250f;
                 DistaceText.text = Mathf.Round(NewDistace).ToString() + " km";
             }
             else
             {
-                NewDistace = (int)Distace * 4f;
+                NewDistace = (int)distance * 4f;
                 DistaceText.text = Mathf.Round(NewDistace).ToString() + " m";
             }
         }
@@ -1854,11 +1843,11 @@ public class PlayManager : MonoBehaviour
     public void GetDamageFine()
     {
         // AcceptMission resets the slider to MaxHealth, so a new job starts with a fine of 0.
-        float TempRev = GoodsDamageSlider.maxValue - GoodsDamageSlider.value;
-        TempRev = TempRev * 10;
-        if (TempRev < 1000)
+        float fine = GoodsDamageSlider.maxValue - GoodsDamageSlider.value;
+        fine = fine * 10;
+        if (fine < 1000)
         {
-            GoodsDamage = TempRev;
+            GoodsDamage = fine;
         }
         else
         {
@@ -1996,24 +1985,22 @@ public class PlayManager : MonoBehaviour
 
         if (MissionActive)
         {
-            string Compan = NewGameManager.instance._gmMissionsLevels[NewGameManager.instance._currentCityNo]._missions[NewGameManager.instance._currMissionIndex].CouriorCompany;
+            string Company = NewGameManager.instance._gmMissionsLevels[NewGameManager.instance._currentCityNo]._missions[NewGameManager.instance._currMissionIndex].CouriorCompany;
             string Cargo = NewGameManager.instance._gmMissionsLevels[NewGameManager.instance._currentCityNo]._missions[NewGameManager.instance._currMissionIndex].CouriorType;
             string Dest = NewGameManager.instance._gmMissionsLevels[NewGameManager.instance._currentCityNo]._missions[NewGameManager.instance._currMissionIndex].CouriorCity;
             string Cost = NewGameManager.instance._gmMissionsLevels[NewGameManager.instance._currentCityNo]._missions[NewGameManager.instance._currMissionIndex]._cashPoints.ToString();
             string Dist = NewGameManager.instance._gmMissionsLevels[NewGameManager.instance._currentCityNo]._missions[NewGameManager.instance._currMissionIndex].ShowDistance;
-            // Inside this block Time is this local string, so UnityEngine.Time cannot be reached
-            // by its short name here.
-            string Time = NewGameManager.instance._gmMissionsLevels[NewGameManager.instance._currentCityNo]._missions[NewGameManager.instance._currMissionIndex].ShowTime;
-            Time = Time.Replace("Travel time", "运输时间"); Time = Time.Replace("h", "小时"); Time = Time.Replace("min", "分钟");
+            string TravelTime = NewGameManager.instance._gmMissionsLevels[NewGameManager.instance._currentCityNo]._missions[NewGameManager.instance._currMissionIndex].ShowTime;
+            TravelTime = TravelTime.Replace("Travel time", "运输时间"); TravelTime = TravelTime.Replace("h", "小时"); TravelTime = TravelTime.Replace("min", "分钟");
             Dest = Dest.Replace("RIGA", "里加");
             Dest = Dest.Replace("BUDAPEST", "布达佩斯");
             Dest = Dest.Replace("MUNSTER", "明斯特");
             Dest = Dest.Replace("LISBON", "里斯本");
-            string MissionInfo = "公司 = " + Compan + "\n" +
+            string MissionInfo = "公司 = " + Company + "\n" +
             "运输产品 = " + Cargo + "\n" +
             "目的地 = " + Dest + "\n" +
             "报酬 = " + Cost + " $" + "\n" +
-            "运输距离 = " + Dist + "\n" + Time;
+            "运输距离 = " + Dist + "\n" + TravelTime;
             GoodsInfoText.text = MissionInfo;
 
         }
@@ -2235,18 +2222,18 @@ public class PlayManager : MonoBehaviour
     #endregion
 
     /// <summary>
-    /// The current truck is kept in Tempo before PlayerUpdate reassigns playerIns, so its pose can
+    /// The current truck is kept in previousTruck before PlayerUpdate reassigns playerIns, so its pose can
     /// be copied onto the selected truck.
     /// </summary>
     public void TrailerLoad()
     {
-        GameObject Tempo = playerIns;
+        GameObject previousTruck = playerIns;
         PlayerUpdate();
         // Physics is frozen while the truck is repositioned. HoltGo releases it 0.5 s later on
         // scaled time.
         PlayerHolt();
-        playerTruck[CurrentTruck].transform.position = Tempo.transform.position;
-        playerTruck[CurrentTruck].transform.rotation = Tempo.transform.rotation;
+        playerTruck[CurrentTruck].transform.position = previousTruck.transform.position;
+        playerTruck[CurrentTruck].transform.rotation = previousTruck.transform.rotation;
         if (TutorialOn == 1)
         {
             TutorialSetting(4);
@@ -2272,10 +2259,10 @@ public class PlayManager : MonoBehaviour
     /// </summary>
     public void TrailerUnload()
     {
-        GameObject Tempo = playerIns;
+        GameObject previousTruck = playerIns;
         PlayerUpdate();
-        playerTruck[CurrentTruck].transform.position = Tempo.transform.position;
-        playerTruck[CurrentTruck].transform.rotation = Tempo.transform.rotation;
+        playerTruck[CurrentTruck].transform.position = previousTruck.transform.position;
+        playerTruck[CurrentTruck].transform.rotation = previousTruck.transform.rotation;
         PlayerTrailer[NewGameManager.instance._currentCityNo].SetActive(false);
     }
 
@@ -2459,8 +2446,8 @@ public class PlayManager : MonoBehaviour
         }
         if (SpawnPoint)
         {
-            int c = PlayerPrefs.GetInt("SpawnPoint");
-            SpawnPoint = SpawnPoints[c];
+            int spwNum = PlayerPrefs.GetInt("SpawnPoint");
+            SpawnPoint = SpawnPoints[spwNum];
         }
         if (SceneManager.GetActiveScene().name == "PlayOne")
         {
@@ -2938,19 +2925,19 @@ public class PlayManager : MonoBehaviour
     /// </summary>
     public void UnclockAllJobs()
     {
-        MissionButtonScript[] button = FindObjectsOfType<MissionButtonScript>();
-        foreach (MissionButtonScript MS in button)
+        MissionButtonScript[] buttons = FindObjectsOfType<MissionButtonScript>();
+        foreach (MissionButtonScript button in buttons)
         {
-            MS.LockUnlockMission();
-            if (MS.LockImage.enabled)
+            button.LockUnlockMission();
+            if (button.LockImage.enabled)
             {
-                MS.clickableTrue = true;
-                MS.gameObject.transform.GetChild(3).gameObject.SetActive(false);
-                MS.gameObject.GetComponent<Button>().interactable = true;
-                MS._shipmentTitles.text = MS._gmInstance._gmMissionsLevels[MS._currentCity]._missions[MS._missionIndex]._shipMentTitle;
-                MS._costs.text = MS._gmInstance._gmMissionsLevels[MS._currentCity]._missions[MS._missionIndex]._cashPoints.ToString();
-                MS.LockImage.sprite = MS.UnLock;
-                MS.LockImage.enabled = false;
+                button.clickableTrue = true;
+                button.gameObject.transform.GetChild(3).gameObject.SetActive(false);
+                button.gameObject.GetComponent<Button>().interactable = true;
+                button._shipmentTitles.text = button._gmInstance._gmMissionsLevels[button._currentCity]._missions[button._missionIndex]._shipMentTitle;
+                button._costs.text = button._gmInstance._gmMissionsLevels[button._currentCity]._missions[button._missionIndex]._cashPoints.ToString();
+                button.LockImage.sprite = button.UnLock;
+                button.LockImage.enabled = false;
             }
         }
 
@@ -3003,29 +2990,29 @@ public class PlayManager : MonoBehaviour
     {
         if (IsFreeMode)
         {
-            foreach (GameObject FREEMODE in FreeModeObject)
+            foreach (GameObject freeModeObject in FreeModeObject)
             {
-                FREEMODE.SetActive(false);
+                freeModeObject.SetActive(false);
             }
         }
         else
         {
-            foreach (GameObject FREEMODE in FreeModeObject)
+            foreach (GameObject freeModeObject in FreeModeObject)
             {
-                FREEMODE.SetActive(true);
+                freeModeObject.SetActive(true);
             }
         }
     }
 
     /// <summary>
-    /// Stores the target for LoadSceneM3, which picks the scene from scenenum.
+    /// Stores the target for LoadSceneWithProgress, which picks the scene from scenenum.
     /// </summary>
-    void LoadButton3(int num)
+    void LoadSceneByNumber(int num)
     {
         scenenum = num;
         if (UseLoadProgress)
         {
-            StartCoroutine(LoadSceneM3());
+            StartCoroutine(LoadSceneWithProgress());
         }
         else
         {
@@ -3038,7 +3025,7 @@ public class PlayManager : MonoBehaviour
     /// is allowed. The bar shows progress × 100, so 0.45 reads "45%". At 0.9 it shows "99%" with a
     /// full fill, then lets the scene switch.
     /// </summary>
-    IEnumerator LoadSceneM3()
+    IEnumerator LoadSceneWithProgress()
     {
         // Waits one frame so the loading screen just enabled by the caller is drawn before loading
         // starts.

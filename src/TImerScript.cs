@@ -78,10 +78,10 @@ public class TImerScript : MonoBehaviour
 					}
 			}
             
-                Scene thisScene2 = SceneManager.GetActiveScene();
+                Scene currentScene = SceneManager.GetActiveScene();
                 // An ended mission in PlayOne stops the counter and blanks the display even with
                 // time left.
-                if (thisScene2.name == "PlayOne" && PlayManager.instance.MissionActive == false)
+                if (currentScene.name == "PlayOne" && PlayManager.instance.MissionActive == false)
                 {
                     startCounter = false;
                     timerText.text = "00 : 00";

@@ -36,7 +36,7 @@ public class TotalRevenueBonus : MonoBehaviour
 			}
 			else if(_rewards>=_earnedRewards)	
 			{
-				_rewards=(_earnedRewards);
+				_rewards=_earnedRewards;
 				_startCounter=false;
 			}
 		}

@@ -32,11 +32,11 @@ public class TotalTImeBonus : MonoBehaviour {
             // animating.
             if (_rewards < _earnedRewards)
             {
-                  _rewards = (_earnedRewards);
+                  _rewards = _earnedRewards;
             }
             else if (_rewards >= _earnedRewards)
             {
-                _rewards = (_earnedRewards);
+                _rewards = _earnedRewards;
                 _startCounter = false;
             }
         }

@@ -29,11 +29,11 @@ public class TrafficViolationCharges : MonoBehaviour
 			{
 				// Fines jump straight to their total; the value prints without "f0", so fractions
 				// show in full.
-				_rewards=(_earnedRewards);
+				_rewards=_earnedRewards;
 			}
 			else if(_rewards>=_earnedRewards)	
 			{
-				_rewards=(_earnedRewards);
+				_rewards=_earnedRewards;
 				_startCounter=false;
 			}
 		}

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using DG.Tweening;
-using DG.Tweening.Plugins.Options;
 using UnityEngine.Advertisements;
 public class UIAnimation : MonoBehaviour
 {
@@ -544,12 +543,12 @@ public class UIAnimation : MonoBehaviour
     public void GarageToCityMap(){
 
         PlayManager.instance.CityMapPanel.SetActive(true);
-       var numText = PlayManager.instance.CityMapPanel.GetComponentsInChildren<Text>();
+       var cityTexts = PlayManager.instance.CityMapPanel.GetComponentsInChildren<Text>();
 		// City names are set by child order and need at least four Text children on the map panel.
-		numText[0].text = "里加,拉脱维亚";
-		numText[1].text = "布达佩斯,匈牙利";
-		numText[2].text = "明斯特,德国";
-		numText[3].text = "里斯本,葡萄牙";
+		cityTexts[0].text = "里加,拉脱维亚";
+		cityTexts[1].text = "布达佩斯,匈牙利";
+		cityTexts[2].text = "明斯特,德国";
+		cityTexts[3].text = "里斯本,葡萄牙";
         HideOnMap(false);
         foreach (DOTweenAnimation t in HomePage){
             t.DOPlayBackwards();
@@ -739,11 +738,11 @@ public class UIAnimation : MonoBehaviour
         }
         ModePanel.SetActive(false);
         PlayManager.instance.CityMapPanel.SetActive(true);
-        var numText = PlayManager.instance.CityMapPanel.GetComponentsInChildren<Text>();
-		numText[0].text = "里加,拉脱维亚";
-		numText[1].text = "布达佩斯,匈牙利";
-		numText[2].text = "明斯特,德国";
-		numText[3].text = "里斯本,葡萄牙";
+        var cityTexts = PlayManager.instance.CityMapPanel.GetComponentsInChildren<Text>();
+		cityTexts[0].text = "里加,拉脱维亚";
+		cityTexts[1].text = "布达佩斯,匈牙利";
+		cityTexts[2].text = "明斯特,德国";
+		cityTexts[3].text = "里斯本,葡萄牙";
         HideOnMap(false);
         foreach (DOTweenAnimation t in CityMap){
             if (!t.gameObject.activeInHierarchy){
@@ -795,7 +794,7 @@ public class UIAnimation : MonoBehaviour
     public void SetSound(bool Active){
 
         if (Active){
-            AudioListener.volume = 1; ;// 把所有声音打开  
+            AudioListener.volume = 1;// 把所有声音打开  
         }else{
             AudioListener.volume = 0;// 把所有声音关闭  
         }
@@ -957,7 +956,7 @@ public class UIAnimation : MonoBehaviour
         {
             using (AndroidJavaClass aj = new AndroidJavaClass("com.bratelio.ozkcmn.MainActivity"))
             {
-                aj.CallStatic("ShowAd", "s_ad_fall"); ;
+                aj.CallStatic("ShowAd", "s_ad_fall");
             }
         });
 
@@ -1042,7 +1041,7 @@ public class UIAnimation : MonoBehaviour
 
         using (AndroidJavaClass aj = new AndroidJavaClass("com.bratelio.ozkcmn.MainActivity"))
         {
-            aj.CallStatic("ShowAd", "s_ad_pause1"); ;
+            aj.CallStatic("ShowAd", "s_ad_pause1");
         }
     }
 
@@ -1058,7 +1057,7 @@ public class UIAnimation : MonoBehaviour
         {
             using (AndroidJavaClass aj = new AndroidJavaClass("com.bratelio.ozkcmn.MainActivity"))
             {
-                aj.CallStatic("ShowAd", "s_ad_health"); ;
+                aj.CallStatic("ShowAd", "s_ad_health");
             }
         });
         
@@ -1124,7 +1123,7 @@ public class UIAnimation : MonoBehaviour
         {
             using (AndroidJavaClass aj = new AndroidJavaClass("com.bratelio.ozkcmn.MainActivity"))
             {
-                aj.CallStatic("ShowAd", "s_ad_timeup"); ;
+                aj.CallStatic("ShowAd", "s_ad_timeup");
             }
         });
         
@@ -1183,7 +1182,7 @@ public class UIAnimation : MonoBehaviour
         {
             using (AndroidJavaClass aj = new AndroidJavaClass("com.bratelio.ozkcmn.MainActivity"))
             {
-                aj.CallStatic("ShowAd", "s_ad_worker"); ;
+                aj.CallStatic("ShowAd", "s_ad_worker");
             }
         });
         
@@ -1327,7 +1326,7 @@ public class UIAnimation : MonoBehaviour
 
         using (AndroidJavaClass aj = new AndroidJavaClass("com.bratelio.ozkcmn.MainActivity"))
         {
-            aj.CallStatic("ShowAd", "s_ad_car"); ;
+            aj.CallStatic("ShowAd", "s_ad_car");
         }
     }
 

@@ -39,6 +39,3 @@ namespace DG.Tweening
         }
     }
 }
-
-// Imported by UIAnimation and never used.
-namespace DG.Tweening.Plugins.Options { }

@@ -26,6 +26,3 @@ namespace GooglePlayGames.BasicApi
         }
     }
 }
-
-// Imported by PlayManager and never used: nothing is bought here.
-namespace UnityEngine.Purchasing { }
